@@ -384,8 +384,8 @@ public class Game_Principale : MonoBehaviour
 
 			yield return null;
 
-			// Solo mode leaves after 8 seconds without waiting for the modal button.
-			if (Jeu_PartieType == PartieType.Gt_Solo) {
+			// Automatic mode leaves after 8 seconds without waiting for the modal button.
+			if (Jeu_PartieType == PartieType.Gt_Automatique) {
 				yield return new WaitForSeconds (8);
 				sortie = true;
 			}

@@ -109,6 +109,9 @@ public class Game_Principale : MonoBehaviour
 		// runs fast enough, for example jeu_Speed 2.
 		StartCoroutine (GameSyncroniseLePaquetAvecLaClasseBelote ());
 		yield return new WaitForSeconds (3);
+		if (Gm.GetGameState () == ClassGameState.PhaseType.Phase_Stop) {
+			yield break;
+		}
 		Gm.SetGameState (ClassGameState.PhaseType.Phase_Distribue_5);
 
 		yield return new WaitForSeconds (8);
@@ -135,6 +138,9 @@ public class Game_Principale : MonoBehaviour
 		// on the table.
 		while (jeu_Coup < 4) {
 			yield return new WaitForSeconds (1.5f);
+			if (Gm.GetGameState () == ClassGameState.PhaseType.Phase_Stop) {
+				yield break;
+			}
 			jeu_Coup = jeu_Coup + 1;
 			Debug.Log ("<color=red>*******  COUP: " + jeu_Coup.ToString () + "   ---   JOUEUR QUI JOUE: " + jeu_JoueurEnCours.ToString () + " *****************</color>");
 			if (jeu_JoueurEnCours == 1 && Jeu_PartieType == PartieType.Gt_Normal) {
@@ -289,6 +295,9 @@ public class Game_Principale : MonoBehaviour
 		bool Fini = false;
 		ReconstruitPiles ();
 		yield return new WaitForSeconds (4);
+		if (Gm.GetGameState () == ClassGameState.PhaseType.Phase_Stop) {
+			yield break;
+		}
 		CalculePointsFinauxRealises ();
 		Debug.Log ("Score final nous : " + jeu_PtsGlobalNous.ToString () + " eux : " + jeu_PtsGlobalEux.ToString ());
 		GameObject Panel_Interface;
@@ -301,6 +310,9 @@ public class Game_Principale : MonoBehaviour
 		jeu_CoulAtout = 0;
 		if (jeu_MontreScoreFindeMene == true) {
 			yield return new WaitForSeconds (8);
+		}
+		if (Gm.GetGameState () == ClassGameState.PhaseType.Phase_Stop) {
+			yield break;
 		}
 		if (Fini == true) {
 			Gm.SetGameState (ClassGameState.PhaseType.Phase_PartieFinie);

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public class HTMLTableFetcher : MonoBehaviour
 {
     public Text tableText;
-    private string url = "https://belote-scores.example/tableau.php";
+    public string url = "https://belote-scores.example/tableau.php";
 
     void Start()
     {

@@ -413,6 +413,7 @@ public static class IA
 
     public static void Alert(string text, int value)
     {
+        Debug.Log("<color=red>" + text + " Carte N° " + value.ToString() + "</color>");
     }
 
     }

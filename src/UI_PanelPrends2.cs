@@ -35,8 +35,7 @@ public class UI_PanelPrends2 : MonoBehaviour
         PrendsPas = false;
         PanelPrends = this.transform.gameObject;
         OriginalScale = PanelPrends.transform.localScale;
-        // OriginalScale is captured before shrinking to zero. This class has no ShowPanel, so
-        // showing it must happen elsewhere.
+        // OriginalScale is captured before shrinking to zero, so ShowPanel can restore the scene size.
         iTween.ScaleTo(PanelPrends, iTween.Hash("scale", new Vector3(0f, 0f, 0f), "easeType", "easeInOutExpo", "time", 0.1f));
         visible = false;
     }
@@ -79,5 +78,15 @@ public class UI_PanelPrends2 : MonoBehaviour
         }
 
         visible = false;
+    }
+
+    public virtual void ShowPanel()
+    {
+        if ((!visible))
+        {
+            iTween.ScaleTo(PanelPrends, iTween.Hash("scale", OriginalScale, "easeType", "easeInOutElastic", "time", 2));
+        }
+
+        visible = true;
     }
 }

@@ -83,7 +83,8 @@ public class Hote
         return texte;
     }
 
-    static bool SurEcran(GameObject o) =>
+    /// <summary>Active and not scaled to zero.</summary>
+    public static bool SurEcran(GameObject o) =>
         o.activeInHierarchy && o.transform.lossyScale.x != 0 && o.transform.lossyScale.y != 0;
 
     /// <summary>The object, when it is on screen: active and not scaled to zero.</summary>

@@ -23,7 +23,7 @@ namespace UnityEngine
         Material _material;
         public bool enabled { get; set; } = true;
         /// <summary>The renderer's own material.</summary>
-        public Material material { get => _material ??= new Material(); set => _material = value; }
+        public Material material => _material ??= new Material();
         internal override void CopyFrom(Component source)
         {
             var r = (Renderer)source;

@@ -122,7 +122,7 @@ public class Jeu : IDisposable
 
     public static string Texte(string objet) => GameObject.Find(objet).GetComponent<Text>().text;
     public static Toggle Bascule(string objet) => GameObject.Find(objet).GetComponent<Toggle>();
-    public static bool AEcran(string objet) => GameObject.Find(objet) is GameObject o && o.transform.lossyScale.x > 0;
+    public static bool AEcran(string objet) => GameObject.Find(objet) is GameObject o && Hote.SurEcran(o);
 
     public void NouvellePartie(bool automatique)
     {

@@ -102,10 +102,17 @@ namespace UnityEngine
                 Frame();
         }
 
-        static void CallIfAny(MonoBehaviour b, string method)
+        internal static void CallIfAny(MonoBehaviour b, string method)
         {
             MethodInfo m = FindMethod(b.GetType(), method, 0);
-            if (m != null && Call(b, m, null) is System.Collections.IEnumerator routine)
+            if (m != null)
+                CallOrStart(b, m, null);
+        }
+
+        /// <summary>Calls a script's method; one that returns an IEnumerator starts as a coroutine.</summary>
+        internal static void CallOrStart(MonoBehaviour b, MethodInfo m, object[] args)
+        {
+            if (Call(b, m, args) is System.Collections.IEnumerator routine)
                 b.StartCoroutine(routine);
         }
 
@@ -155,10 +162,7 @@ namespace UnityEngine
         {
             foreach (GameObject o in Engine.SceneObjects().ToList())
                 foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>())
-                {
-                    MethodInfo m = Engine.FindMethod(b.GetType(), "OnApplicationQuit", 0);
-                    if (m != null) Engine.Call(b, m, null);
-                }
+                    Engine.CallIfAny(b, "OnApplicationQuit");
             PlayerPrefs.Save();
             Engine.QuitRequested = true;
         }

@@ -2,7 +2,6 @@
 // Written for the project's scripts: the scene is a tree of GameObjects held by Engine; Find, SendMessage
 // and Instantiate behave as the scripts rely on (see README.md).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -79,9 +78,7 @@ namespace UnityEngine
                 if (m == null)
                     continue;
                 received = true;
-                object result = Engine.Call(mb, m, m.GetParameters().Length == 1 ? new[] { value } : null);
-                if (result is IEnumerator routine)
-                    mb.StartCoroutine(routine);
+                Engine.CallOrStart(mb, m, m.GetParameters().Length == 1 ? new[] { value } : null);
             }
             if (!received)
                 Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");

@@ -135,13 +135,16 @@ public class Jeu : IDisposable
     {
         Attend(() =>
         {
-            if (GameObject.Find("Panel-Prends1").GetComponent<UI_PanelPrends1>().visible && AEcran("Panel-Prends1"))
+            if (Prends1Propose && AEcran("Panel-Prends1"))
                 Hote.Execute("send Panel-Prends1 ButtonModalClickOUI");
             if (GameObject.Find("Panel-Prends2").GetComponent<UI_PanelPrends2>().visible && AEcran("Panel-Prends2"))
                 Hote.Execute("send Panel-Prends2 ButtonModalClickNON");
             return Joueur1DoitJouer;
         });
     }
+
+    /// <summary>Seat 1 is asked to bid in round 1.</summary>
+    public static bool Prends1Propose => GameObject.Find("Panel-Prends1").GetComponent<UI_PanelPrends1>().visible;
 
     /// <summary>Seat 1's card is awaited: the trick's count is up and seat 1's card not yet on the table.</summary>
     public static bool Joueur1DoitJouer => Belote.jeu_JoueurEnCours == 1 && Belote.Jeu_PartieType == Belote.PartieType.Gt_Normal

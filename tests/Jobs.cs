@@ -57,7 +57,7 @@ public class Jobs : Jeu
         if (Relance()) return;
         Demarre(GraineNormale);
         NouvellePartie(automatique: false);
-        Attend(() => GameObject.Find("Panel-Prends1").GetComponent<UI_PanelPrends1>().visible);
+        Attend(() => Prends1Propose);
         Fait("wait 2", "send Panel-Prends1 ButtonModalClickOUI", "wait 1");
         Assert.Equal(1, Belote.jeu_Preneur);
         bool refusee = false;
@@ -172,7 +172,7 @@ public class Jobs : Jeu
         if (Relance()) return;
         Demarre(GraineNormale);
         NouvellePartie(automatique: false);
-        Attend(() => GameObject.Find("Panel-Prends1").GetComponent<UI_PanelPrends1>().visible);
+        Attend(() => Prends1Propose);
         NouvellePartie(automatique: false);
         Fait("wait 2");
         Assert.Contains("Partie interrompue par joueur", Sortie);

@@ -127,7 +127,7 @@ public class UI_PanelNewGame : MonoBehaviour
     // Fonction appelées qui change les radio clic en fonction de l'état en cours
     public virtual void PanelNewGame_ToggleSensDeRotationEnHoraire()
     {
-        if (Game_Principale.Gm.GetGameState() == ClassGameState.PhaseType.Phase_Stop)
+        if (Game_Principale.Gm.GetGameState() == ClassGameState.PhaseType.Phase_Stop || Game_Principale.Gm.GetGameState() == ClassGameState.PhaseType.Phase_PartieFinie)
         {
             Belote.jeu_SensRotation = -1;
         }
@@ -138,7 +138,7 @@ public class UI_PanelNewGame : MonoBehaviour
     }
     public virtual void PanelNewGame_ToggleSensDeRotationEnAntiHoraire()
     {
-        if (Game_Principale.Gm.GetGameState() == ClassGameState.PhaseType.Phase_Stop)
+        if (Game_Principale.Gm.GetGameState() == ClassGameState.PhaseType.Phase_Stop || Game_Principale.Gm.GetGameState() == ClassGameState.PhaseType.Phase_PartieFinie)
         {
             Belote.jeu_SensRotation = 1;
         }

@@ -160,10 +160,18 @@ public class Jobs : Jeu
         Demarre();
         Fait("send Canvas ButtonOpenNewgamePanelClick", "wait 2", "toggle Toggle-rotationH on");
         Assert.Equal(-1, Belote.jeu_SensRotation);
-        Fait("send Panel-NewGame PanelNewGame_ButtonClickNouvellePartie", "wait 5", "send Canvas ButtonOpenNewgamePanelClick", "wait 2",
-            "toggle Toggle-rotationAH on");
+        Fait("toggle Toggle-rotationAH on", "toggle Toggle-Automatique on", "send Panel-NewGame PanelNewGame_ButtonClickNouvellePartie", "wait 5",
+            "send Canvas ButtonOpenNewgamePanelClick", "wait 2", "toggle Toggle-rotationH on");
+        Assert.True(Bascule("Toggle-rotationAH").isOn);
+        Assert.Equal(1, Belote.jeu_SensRotation);
+        Fait("send Panel-NewGame PanelNewGame_ButtonClickNouvellePartie");
+        AttendLog("Phase Fin de la partie", 5000);
+        Fait("send Canvas ButtonOpenNewgamePanelClick", "wait 2", "toggle Toggle-rotationH on");
         Assert.True(Bascule("Toggle-rotationH").isOn);
-        Assert.Equal(-1, Belote.jeu_SensRotation);
+        int fin = Sortie.Length;
+        Fait("send Panel-NewGame PanelNewGame_ButtonClickNouvellePartie");
+        AttendLog("Jeu en mode nouvelle partie");
+        Assert.Contains("Sens horaire", Sortie.Substring(fin));
     }
 
     [Fact]

@@ -296,6 +296,7 @@ public class Jobs : Jeu
         Fait("wait 1", "send Panel-Enregistrement OnPointerClick");
         Assert.Contains("refusé : Panel-Enregistrement n'est pas à l'écran", Sortie);
         Fait("send Canvas ButtonOpenPanelEnregistrementGameClick", "wait 2", "send Panel-Enregistrement OnPointerClick");
-        Assert.Contains("Application.OpenURL: http://www.editeur-jeux.example\nDllNotFoundException", Sortie);
+        Assert.EndsWith("Application.OpenURL: http://www.editeur-jeux.example\n", Sortie);
+        Assert.DoesNotContain("Exception", Sortie);
     }
 }

@@ -229,8 +229,8 @@ public static class Belote
 
         for (int i = 1; i < UnityEngine.Random.Range(100, 300); i++)
         {
-            randa = UnityEngine.Random.Range(1, 32);
-            randb = UnityEngine.Random.Range(1, 32);
+            randa = UnityEngine.Random.Range(1, 33);
+            randb = UnityEngine.Random.Range(1, 33);
             temp = 0;
 
             temp = jeu_Pile[randa];
@@ -308,7 +308,7 @@ public static class Belote
         if(JNum==4) { Joueur_Main4=TableauMain; }
     }
 
-    public static void RemoveValueFromArray(int[] array, int id)
+    public static void RemoveValueFromArray(ref int[] array, int id)
     {
         int numOfElementsToRemove = 0;
         int i, j = 0;
@@ -331,6 +331,7 @@ public static class Belote
                 j++;
             }
         }
+        array = result;
     }
 
     /// <summary>
@@ -471,9 +472,9 @@ public static class Belote
             }
 
             // Dedans: the taker's points plus its belote bonus stay below the contract, and the
-            // defenders then score 162. Zero points falls to the block above instead, because of
-            // the >= 1 test.
-            if(jeu_MenePointsNous>=1 && jeu_MenePointsNous+ValeurBonus<= (ValeurContrat-1)) //Equipe Nous est dedans!
+            // defenders then score 162. A taker with no trick falls only to the block above,
+            // because of the >= 1 test.
+            if(jeu_PlisRealisesNous>=1 && jeu_MenePointsNous+ValeurBonus<= (ValeurContrat-1)) //Equipe Nous est dedans!
             {
                 NouspointsReels = ValeurContrat - (jeu_MenePointsNous + ValeurBonus);
 
@@ -549,7 +550,7 @@ public static class Belote
                 jeu_ResultatPartieTexte.Add("Capot preneur\n");
             }
 
-            if(jeu_MenePointsEux>=1 && jeu_MenePointsEux + ValeurBonusEux <= (ValeurContrat-1)) //Equipe Eux est dedans!
+            if(jeu_PlisRealisesEux>=1 && jeu_MenePointsEux + ValeurBonusEux <= (ValeurContrat-1)) //Equipe Eux est dedans!
             {
                 NouspointsReels = ValeurContrat - (jeu_MenePointsEux+ValeurBonusEux);
 
@@ -725,7 +726,7 @@ public static class Belote
     public static int ChoisiSiPrendsOld(int Joueur, int Tour)
     {
         jeu_CoulAtout = 0;
-        int jeu_CouleurChoisieParJoueur = 0; // Couleur random choisie pour le tour 2
+        int jeu_CouleurChoisieParJoueur = CarteCoul(jeu_CarteProposee); // Couleur random choisie pour le tour 2
 
         int random = UnityEngine.Random.Range(1, 100);
         if (random > 50)
@@ -740,9 +741,9 @@ public static class Belote
             {
                 while (jeu_CouleurChoisieParJoueur == CarteCoul(jeu_CarteProposee))
                 {
-                    jeu_CouleurChoisieParJoueur = UnityEngine.Random.Range(1, 4);
+                    jeu_CouleurChoisieParJoueur = UnityEngine.Random.Range(1, 5);
                 }
-                jeu_CoulAtout = CarteCoul(jeu_CouleurChoisieParJoueur);  //Second Round of trump
+                jeu_CoulAtout = jeu_CouleurChoisieParJoueur;  //Second Round of trump
 
             }
 
@@ -1027,7 +1028,7 @@ public static class Belote
         /// faible valeur ett faible point dans la main 
         int tot = main.Count;
         int carterenvoyee = -1;
-        for (var j = 0; j < 20; j++)
+        for (var j = 0; j < 21; j++)
         {
             for (var i=0; i< tot; i++)
             {

@@ -479,9 +479,8 @@ public class Carte3DObjet : MonoBehaviour
     {
         
         GameObject Cible1Dest = GameObject.Find("P1Arrivee");
-        // The x and z parts of a Quaternion are used here as if they were Euler angles. The 180 on
-        // Z gives the face-up turn.
-        Vector3 EAngles = new Vector3(Cible1Dest.transform.rotation.x, Cible1Dest.transform.rotation.z, 180.0f);
+        // The arrival point's X and Z Euler angles, in degrees. The 180 on Z gives the face-up turn.
+        Vector3 EAngles = new Vector3(Cible1Dest.transform.eulerAngles.x, Cible1Dest.transform.eulerAngles.z, 180.0f);
         iTween.MoveBy(CarteObjet, iTween.Hash("z", -3, "time", 0.5f, "easeType", "easeInBack", "loopType", "none", "delay", 0));
         yield return new WaitForSeconds(0.5f);
         iTween.RotateTo(CarteObjet, EAngles, 3.0f);
@@ -541,6 +540,7 @@ public class Carte3DObjet : MonoBehaviour
             {
 
                 Game_Principale GameScript_ = GameScript.GetComponent<Game_Principale>();
+                reponse = GameScript_.GameVerifieSiCarteEstJouable(value);
                 if (reponse == "")
                 {
                     // The clicked card is stored only when it is playable. The message coroutine
@@ -565,7 +565,7 @@ public class Carte3DObjet : MonoBehaviour
     public virtual IEnumerator RetourneCarteAvecAnimation()
     {
         // ANIMATION DE RETOURNEMENT
-        Vector3 EAngles = new Vector3(CarteObjet.transform.rotation.x, CarteObjet.transform.rotation.y, 180.0f);
+        Vector3 EAngles = new Vector3(CarteObjet.transform.eulerAngles.x, CarteObjet.transform.eulerAngles.y, 180.0f);
         Vector3 OriginalPosition = CarteObjet.transform.position;
         iTween.MoveBy(CarteObjet, iTween.Hash("y", 4, "time", 1, "easeType", "easeOutBack", "loopType", "none", "delay", 0));
         yield return new WaitForSeconds(1.0f);
@@ -605,7 +605,7 @@ public class Carte3DObjet : MonoBehaviour
     public virtual void DeplaceCarteSurCible(Vector3 pos)
     {
         // Setting target and a flag only starts the move. Update then moves the card every frame
-        // until it is within 1 unit.
+        // until it is within 1 unit, and puts it on the target.
         target = pos;
         Bouge = true;
 
@@ -635,11 +635,12 @@ public class Carte3DObjet : MonoBehaviour
         if (Distribue)
         {
             // Lerp with deltaTime * 5 closes a fixed share of the gap each frame and never fully
-            // arrives, so the move stops at the 1-unit threshold and the card is left short of the
-            // exact target.
+            // arrives, so the move stops at the 1-unit threshold and the card is put on the exact
+            // target.
             if (Vector3.Distance(target, CarteObjet.transform.position) < 1.0f)
             {
                 Distribue = false;
+                CarteObjet.transform.position = target;
 
             }
             else
@@ -655,6 +656,7 @@ public class Carte3DObjet : MonoBehaviour
             if (Vector3.Distance(target, CarteObjet.transform.position) < 1.0f)
             {
                 Bouge = false;
+                CarteObjet.transform.position = target;
                 // The placing sound plays when the card arrives, not when it leaves.
                 JoueSonPoseCarte();
 
@@ -675,6 +677,7 @@ public class Carte3DObjet : MonoBehaviour
             if (Vector3.Distance(Z_DestX, CarteObjet.transform.position) < 1.0f)
             {
                 Ramasse = false;
+                CarteObjet.transform.position = Z_DestX;
                 return;
 
             }

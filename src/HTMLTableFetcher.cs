@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.Networking;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 public class HTMLTableFetcher : MonoBehaviour
 {
@@ -16,7 +17,7 @@ public class HTMLTableFetcher : MonoBehaviour
 
     private IEnumerator FetchHTMLTable()
     {
-        UnityWebRequest www = UnityWebRequest.Get(url);
+        using UnityWebRequest www = UnityWebRequest.Get(url);
         yield return www.SendWebRequest();
 
         if (www.result != UnityWebRequest.Result.Success)
@@ -41,9 +42,10 @@ public class HTMLTableFetcher : MonoBehaviour
         // Séparer les colonnes pour chaque ligne
         string[] rows = formattedTable.Split('\n');
         List<string[]> columns = new List<string[]>();
-        foreach (string row in rows)
+        // Le texte avant le premier <tr>, et avant le premier <td> de chaque ligne, n'est pas une cellule
+        foreach (string row in rows.Skip(1))
         {
-            columns.Add(row.Split('\t'));
+            columns.Add(row.Split('\t').Skip(1).ToArray());
         }
 
         // Formater chaque colonne pour avoir 10 caractères

@@ -245,7 +245,7 @@ public static class IA
             {
  
 
-                if (MaitreCouleur)
+                if (MaitreCouleur && varCarteAChoisir <= 0)
                 {
                     SuiviLog += "- Ai _ Décision : Preneur Joue une carte maitre non atout\n";
                     varCarteAChoisir = Belote.Numero_Carte_Maitre_Dans_Main(Tablecarte, 0);
@@ -371,7 +371,7 @@ public static class IA
  
         }
 
-        if (Belote.jeu_Coup == 4 && CarteMaitreItalienne > 0 & QuelquAUneCoupeEtEstMaitre)
+        if (Belote.jeu_Coup == 4 && CarteMaitreItalienne > 0 & !QuelquAUneCoupeEtEstMaitre)
         {
             varCarteAChoisir = Belote.Numero_Carte_Maitre_JusteAuDessus_Dans_Main(Tablecarte, FirstPlayedCardByCurrentPli);
             SuiviLog += "- Ai _ Nouvelle Décision : Joueur au quatrieme coup Joue une carte maitre Juste au dessus à la couleur demandée, impasse\n";
@@ -382,7 +382,7 @@ public static class IA
 
         if (Belote.CarteCoul(varCarteAChoisir) != Coul_Atout)
         {
-            if (FirstPlayedCardByCurrentPli == Coul_Atout || !bFirstPlayedCardByCurrentPliIsntTrump)
+            if (Belote.jeu_Coup > 1 && (FirstPlayedCardByCurrentPli == Coul_Atout || !bFirstPlayedCardByCurrentPliIsntTrump))
             {
                 FournitPas = true;
             }

@@ -13,7 +13,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
 
@@ -44,5 +44,8 @@ namespace UnityEngine.Networking
             }
             return new UnityWebRequestAsyncOperation { isDone = true };
         }
+
+        /// <summary>Holds nothing: the response is released as soon as it is read.</summary>
+        public void Dispose() { }
     }
 }

@@ -13,7 +13,7 @@ using Xunit;
 public class Jobs : Jeu
 {
     /// <summary>A deal where seat 1 is offered the card in round 1, then holds a card it may not play.</summary>
-    const int GraineNormale = 1;
+    const int GraineNormale = 3;
 
     [Fact]
     public void J1_Demarrage_options_cartes_et_attente()

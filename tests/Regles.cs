@@ -106,6 +106,47 @@ public class Regles : Jeu
     }
 
     [Fact]
+    public void Melange_touche_aussi_la_derniere_carte()
+    {
+        UnityEngine.Random.InitState(1);
+        Belote.CreationDuPaquet();
+        Belote.Melange();
+        Assert.NotEqual(32, Belote.jeu_Pile[32]);
+    }
+
+    [Fact]
+    public void La_plus_faible_carte_d_une_couleur_peut_etre_le_valet_d_atout()
+    {
+        Belote.jeu_CoulAtout = Coeur;
+        Assert.Equal(C(Coeur, Valet), Belote.Numero_Carte_DePlusFaibleValeur_Dans_Main(new List<int> { C(Pique, As), C(Coeur, Valet) }, Coeur));
+    }
+
+    /// <summary>Seat 4, a defender, chooses its card with this hand in this trick; nothing is collected yet.</summary>
+    static int IA4Joue(int[] main, int entame, params int[] pli)
+    {
+        Belote.jeu_Cartes_Ramassees_Nous.Clear();
+        Belote.jeu_Cartes_Ramassees_Eux.Clear();
+        Belote.jeu_Analyse_JoueurAplusAtout = new bool[5];
+        (Belote.jeu_Preneur, Belote.jeu_JoueurEnCours) = (1, 4);
+        Belote.Joueur_Main4 = main.ToList();
+        Pli(entame, pli);
+        return IA.GetCarteAjouer(4);
+    }
+
+    [Fact]
+    public void IA_en_entame_hors_atout_garde_ses_atouts_connus()
+    {
+        Assert.Equal(C(Pique, Sept), IA4Joue(new[] { C(Pique, Sept), C(Coeur, Huit) }, 4, 0, 0, 0, 0));
+        Assert.False(Belote.jeu_Analyse_JoueurAplusAtout[4]);
+    }
+
+    [Fact]
+    public void IA_quatrieme_ne_donne_pas_sa_carte_maitre_sur_une_coupe_adverse()
+    {
+        Assert.Equal(C(Pique, Huit), IA4Joue(new[] { C(Pique, As), C(Pique, Huit) }, 1, C(Pique, Roi), C(Pique, Sept), C(Coeur, Sept), 0));
+    }
+
+    [Fact]
     public void IA_signale_une_carte_absente_de_la_main()
     {
         Belote.jeu_Coup = 1;

@@ -372,9 +372,7 @@ public static class Belote
 
         foreach (var item in jeu_Cartes_Ramassees_Nous)
         {
-            int tmp = (int)item;
-
-            jeu_MenePointsNous = jeu_MenePointsNous + CartePts(tmp);
+            jeu_MenePointsNous = jeu_MenePointsNous + CartePts(item);
             jeu_PlisRealisesNous++;
         }
          foreach (var item in jeu_Cartes_Ramassees_Eux)
@@ -407,8 +405,8 @@ public static class Belote
 
         
         // Each trick adds four cards, so the card count becomes a trick count: 12 cards give 3.
-        jeu_PlisRealisesNous = (int)(jeu_PlisRealisesNous * 0.25f);
-        jeu_PlisRealisesEux = (int)(jeu_PlisRealisesEux * 0.25f);
+        jeu_PlisRealisesNous = jeu_PlisRealisesNous / 4;
+        jeu_PlisRealisesEux = jeu_PlisRealisesEux / 4;
     }
 
     public static void CalculePointsFinauxRealises()
@@ -787,10 +785,8 @@ public static class Belote
     public static bool BeloteDansjeu(List<int> main, int CoulAtout)      // Every Belote Declared or not !!!  Letss call it FOR Multiplayers
     {
         int i = 0;
-        foreach(var item in main) 
+        foreach(var j in main) 
          {
-             int j = (int)item;
-
             if((CarteVal(j) ==6)  && (CarteCoul(j) == CoulAtout) ) i++;     //Check For all the cards
             if((CarteVal(j) ==7)  && (CarteCoul(j) == CoulAtout) ) i++;
          }

@@ -41,7 +41,7 @@ public class Carte3DfaceScript : MonoBehaviour
         int flipY = 0;
 
         // Détermination de la ligne sur le plateau
-        switch ((int)UnityEngine.Mathf.Round((num - 1) / 8 + 1))
+        switch ((num - 1) / 8 + 1)
         {
             case 1:
                 flipY = 3;
@@ -292,7 +292,7 @@ public class Carte3DObjet : MonoBehaviour
         // Both the X and the Y offsets come from the number of cards already in that player's
         // hand. For example, 7 cards shift the target 7 units along X and 1 unit up along Y,
         // because 7 / 5 is 1.
-        int V3Anc = (int)(PlusLongue / 5);
+        int V3Anc = PlusLongue / 5;
 
         if (numJoueur == 1)
         {

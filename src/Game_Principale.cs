@@ -151,7 +151,7 @@ public class Game_Principale : MonoBehaviour
 			} else {
 				jeu_Carte_Choisie = IAChoisiCarteAJouer (jeu_JoueurEnCours);
 			}
-			Debug.Log ("<color=red>Carte choisie " + CarteStr ((byte)jeu_Carte_Choisie) + "</color>");
+			Debug.Log ("<color=red>Carte choisie " + CarteStr (jeu_Carte_Choisie) + "</color>");
 			PositionneHauteurArriveeCarteJoueeSurTable ();
 		
 			GameObject Carte = GameGetCarteobject (jeu_Carte_Choisie);
@@ -200,7 +200,7 @@ public class Game_Principale : MonoBehaviour
 		// The card number is read from the Carte3DObjet on the first child of the clicked object.
 		// CarteClickee is cleared afterwards so the next trick waits for a new click.
 		jeu_Carte_Choisie = CarteClickee.transform.GetChild (0).GetComponent<Carte3DObjet> ().RenvoieValeurCarte ();
-		Debug.Log ("Carte joueur 1 envoyee . CarteChoisie :" + CarteStr ((byte)jeu_Carte_Choisie));
+		Debug.Log ("Carte joueur 1 envoyee . CarteChoisie :" + CarteStr (jeu_Carte_Choisie));
 		CarteClickee = null;
 		
 	}
@@ -224,7 +224,7 @@ public class Game_Principale : MonoBehaviour
 				if (PanelPrends1.Prends == true || PanelPrends1.PrendsPas == true) {
 					if (PanelPrends1.Prends == true) {
 						jeu_Preneur = 1;
-						jeu_CoulAtout = CarteCoul ((byte)jeu_CarteProposee);
+						jeu_CoulAtout = CarteCoul (jeu_CarteProposee);
 						Debug.Log ("Preneur est joueur UN apres click dans la fenetre");
 					}
 					if (PanelPrends1.PrendsPas == true) {
@@ -245,7 +245,7 @@ public class Game_Principale : MonoBehaviour
 			GameObject Panel_Interface1 = GameObject.Find ("Panel-Prends2");
 			UI_PanelPrends2 PanelPrends2 = Panel_Interface1.GetComponent<UI_PanelPrends2> ();
 			
-			Panel_Interface1.SendMessage ("ShowPanel", CarteCoul ((byte)jeu_CarteProposee));
+			Panel_Interface1.SendMessage ("ShowPanel", CarteCoul (jeu_CarteProposee));
 			
 			// Suit codes written to jeu_CoulAtout are 1 carreau, 2 coeur, 3 pique, 4 trefle. 5
 			// marks a pass and is not stored.
@@ -284,7 +284,7 @@ public class Game_Principale : MonoBehaviour
 			if (atout > 0 && atout < 5) {
 				jeu_Preneur = 1;
 				jeu_CoulAtout = atout;
-				Debug.Log ("Preneur est joueur UN 2nd tour apres click dans la fenetre, Atout " + CoulStr ((byte)jeu_CoulAtout));
+				Debug.Log ("Preneur est joueur UN 2nd tour apres click dans la fenetre, Atout " + CoulStr (jeu_CoulAtout));
 			}
 			Panel_Interface1.SendMessage ("HidePanel");
 		}
@@ -384,7 +384,7 @@ public class Game_Principale : MonoBehaviour
 		PanelScore.SendMessage ("ScoreColumnAddEux", PtsMeneEux);
 		PanelScore.SendMessage ("ScoreTextPointsFinMeneAdd", "Mène Numéro : " + jeu_MeneNum.ToString ());
 		PanelScore.SendMessage ("ScoreTextPointsFinMeneAdd", "Preneur : " + donneurstr [jeu_Preneur]);
-		PanelScore.SendMessage ("ScoreTextPointsFinMeneAdd", "Atout   : " + CoulStr ((byte)jeu_CoulAtout));
+		PanelScore.SendMessage ("ScoreTextPointsFinMeneAdd", "Atout   : " + CoulStr (jeu_CoulAtout));
 		PanelScore.SendMessage ("ScoreTextPointsFinMeneAdd", "Points réalisés :");
 		foreach (string itemnom in jeu_ResultatPartieTexte) {
 			PanelScore.SendMessage ("ScoreTextPointsFinMeneAdd", itemnom);
@@ -711,7 +711,7 @@ public class Game_Principale : MonoBehaviour
 			if (Gm.GetGameState () == ClassGameState.PhaseType.Phase_Stop) {
 				yield break;
 			}
-			int CarteAplacer = (int)Joueur_Main1 [i - 1];
+			int CarteAplacer = Joueur_Main1 [i - 1];
 			GameObject Cartefred = GameGetCarteobject (CarteAplacer);
 			Cartefred.SendMessage ("PlaceCarteSurChevalet", i);
 		}
@@ -820,7 +820,7 @@ public class Game_Principale : MonoBehaviour
 		CarteP.SendMessage ("PositioneCarte", new Vector3 (PosPaquet.x, 0.44f, PosPaquet.z));
 		CarteP.SendMessage ("RetourneCarteAvecAnimation");
 		yield return new WaitForSeconds (2f);
-		Debug.Log ("<color=green>Atout proposé à Joueur " + jeu_JoueurRecevantLaDonne.ToString () + " Carte : " + jeu_CarteProposee.ToString () + " " + CarteStr ((byte)jeu_CarteProposee) + "</color>");
+		Debug.Log ("<color=green>Atout proposé à Joueur " + jeu_JoueurRecevantLaDonne.ToString () + " Carte : " + jeu_CarteProposee.ToString () + " " + CarteStr (jeu_CarteProposee) + "</color>");
 		CarteP.SendMessage ("RetourneCarteFaceVersLeHaut");
 	}
 

@@ -25,12 +25,12 @@ public static class IA
         }
         if (Numcarte < 0 || Numcarte > 32)
         {
-            Alert("PROBLEME !" + Joueur.ToString() + " Joue Carte N° hors [0..32]: " + Belote.CarteStr((byte)Numcarte), Numcarte);
+            Alert("PROBLEME !" + Joueur.ToString() + " Joue Carte N° hors [0..32]: " + Belote.CarteStr(Numcarte), Numcarte);
         }
 
         if (Belote.PositionDansMainCarteNumero(Joueur, Numcarte) == -1)
         {
-            Alert(Joueur.ToString() + " Joue Carte absente de la main de ce joueur : " + Belote.CarteStr((byte)Numcarte) , Numcarte);
+            Alert(Joueur.ToString() + " Joue Carte absente de la main de ce joueur : " + Belote.CarteStr(Numcarte) , Numcarte);
         }
 
 
@@ -56,17 +56,17 @@ public static class IA
             if (SousSuiviLog == "")
             {
                 chosencarte = Tablecarte[i];
-                SuiviLog = SuiviLog + "TEST JOUEUR_ Carte jouable : " + Belote.CarteStr((byte)Tablecarte[i]) + " " + SousSuiviLog + "\n";
+                SuiviLog = SuiviLog + "TEST JOUEUR_ Carte jouable : " + Belote.CarteStr(Tablecarte[i]) + " " + SousSuiviLog + "\n";
 
             }
             else
             {
-                SuiviLog = SuiviLog + "TEST JOUEUR_ Carte non jouable: " + Belote.CarteStr((byte)Tablecarte[i]) + " " + SousSuiviLog + "\n";
+                SuiviLog = SuiviLog + "TEST JOUEUR_ Carte non jouable: " + Belote.CarteStr(Tablecarte[i]) + " " + SousSuiviLog + "\n";
 
             }
         }
 
-        SuiviLog = SuiviLog + "Ai _ GetcarteParDefaut Choisie " + Belote.CarteStr((byte)chosencarte) + "\n";
+        SuiviLog = SuiviLog + "Ai _ GetcarteParDefaut Choisie " + Belote.CarteStr(chosencarte) + "\n";
         Debug.Log("<color=white>"+SuiviLog +"</color>");
 
         return chosencarte;
@@ -170,7 +170,7 @@ public static class IA
 
         if (Belote.jeu_Coup > 1)
         {
-            FirstPlayedCardByCurrentPli = Belote.CarteCoul((byte)Belote.jeu_Carte_PremierePosee);
+            FirstPlayedCardByCurrentPli = Belote.CarteCoul(Belote.jeu_Carte_PremierePosee);
             bFirstPlayedCardByCurrentPliIsntTrump = Belote.MainACoul(Joueur,FirstPlayedCardByCurrentPli);
             CarteMaitreItalienne = Belote.Numero_Carte_Maitre_Dans_Main(Tablecarte,FirstPlayedCardByCurrentPli);
         }
@@ -377,7 +377,7 @@ public static class IA
             SuiviLog += "- Ai _ Nouvelle Décision : Joueur au quatrieme coup Joue une carte maitre Juste au dessus à la couleur demandée, impasse\n";
         }
 
-        SuiviLog = SuiviLog + "Ai _Refexion avancée a Choisi " + Belote.CarteStr((byte)varCarteAChoisir)  + "\n";
+        SuiviLog = SuiviLog + "Ai _Refexion avancée a Choisi " + Belote.CarteStr(varCarteAChoisir)  + "\n";
         Debug.Log("<color=white>" + SuiviLog + "</color>");
 
         if (Belote.CarteCoul(varCarteAChoisir) != Coul_Atout)

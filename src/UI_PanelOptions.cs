@@ -32,7 +32,7 @@ public class UI_PanelOptions : MonoBehaviour
     public virtual void ShowPanel()
     {
         // The guard skips a second tween when already shown; visible is set either way.
-        if ((!visible))
+        if (!visible)
         {
             iTween.ScaleTo(PanelOptions, iTween.Hash("scale", OriginalScale, "easeType", "easeInOutElastic", "time", 2));
         }
@@ -73,7 +73,7 @@ public class UI_PanelOptions : MonoBehaviour
     {
         Belote.jeu_MontreScoreFindeMene = value;
 
-        if ((!value))
+        if (!value)
         {
             GameObject.Find("Toggle-ScoreOff").GetComponent<Toggle>().isOn = true;
         }
@@ -88,13 +88,13 @@ public class UI_PanelOptions : MonoBehaviour
     {
         Belote.jeu_SonDuJeu = true;
         // AudioListener.pause stops all game audio, so sound off mutes every source, not just one.
-        AudioListener.pause = (!Belote.jeu_SonDuJeu);
+        AudioListener.pause = !Belote.jeu_SonDuJeu;
     }
 
     public virtual void PanelOptions_ToggleSonOff()
     {
         Belote.jeu_SonDuJeu = false;
-        AudioListener.pause = (!Belote.jeu_SonDuJeu);
+        AudioListener.pause = !Belote.jeu_SonDuJeu;
     }
 
     /// <summary>
@@ -103,9 +103,9 @@ public class UI_PanelOptions : MonoBehaviour
     /// </summary>
     public virtual void PanelOptions_SetOnLoadToggleValueSonDujeu(bool value)
     {
-        AudioListener.pause = (!value);
+        AudioListener.pause = !value;
 
-        if ((!value))
+        if (!value)
         {
             GameObject.Find("Toggle-SonOff").GetComponent<Toggle>().isOn = true;
         }
@@ -121,19 +121,19 @@ public class UI_PanelOptions : MonoBehaviour
         Belote.jeu_Speed = 1;
         // timeScale scales Time.deltaTime too, so speed 3 makes a 2-second tween finish in about
         // 0.67 seconds of real time.
-        Time.timeScale = (float)(Belote.jeu_Speed);
+        Time.timeScale = Belote.jeu_Speed;
     }
 
     public virtual void PanelOptions_ToggleSetSpeed2()
     {
         Belote.jeu_Speed = 2;
-        Time.timeScale = (float)(Belote.jeu_Speed);
+        Time.timeScale = Belote.jeu_Speed;
     }
 
     public virtual void PanelOptions_ToggleSetSpeed3()
     {
         Belote.jeu_Speed = 3;
-        Time.timeScale = (float)(Belote.jeu_Speed);
+        Time.timeScale = Belote.jeu_Speed;
     }
 
     /// <summary>
@@ -143,7 +143,7 @@ public class UI_PanelOptions : MonoBehaviour
     public virtual void PanelOptions_SetOnLoadToggleValuejeu_Speed(int S)
     {
         Belote.jeu_Speed = S;
-        Time.timeScale = (float)(S);
+        Time.timeScale = S;
 
         switch (S)
         {
@@ -173,7 +173,7 @@ public class UI_PanelOptions : MonoBehaviour
     {
         Belote.jeu_MelangeAchaqueDonne = value;
 
-        if ((!value))
+        if (!value)
         {
             GameObject.Find("ToggleMelangeChaqueDonneNo").GetComponent<Toggle>().isOn = true;
         }

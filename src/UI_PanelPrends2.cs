@@ -82,7 +82,7 @@ public class UI_PanelPrends2 : MonoBehaviour
 
     public virtual void ShowPanel()
     {
-        if ((!visible))
+        if (!visible)
         {
             iTween.ScaleTo(PanelPrends, iTween.Hash("scale", OriginalScale, "easeType", "easeInOutElastic", "time", 2));
         }

@@ -43,7 +43,7 @@ public class UI_PanelScore : MonoBehaviour
         // The first line added after a clear begins with a newline, since saut is prepended to the
         // old text.
         var sys = TexteScoreFinMene.GetComponent<Text>();
-        sys.text = (sys.text + saut + t);
+        sys.text = sys.text + saut + t;
     }
 
     // Cette sous-pprogramme efface toutes les lignes (et les has highlight bien sûr) de la score du panel scrore
@@ -115,7 +115,7 @@ public class UI_PanelScore : MonoBehaviour
         // The flag is reset on each show so the caller waits for a fresh Continuer click.
         ModalButtonClicked = false;
 
-        if ((!visible))
+        if (!visible)
         {
             iTween.ScaleTo(PanelScore, iTween.Hash("scale", OriginalScale, "easeType", "easeInOutElastic", "time", 2));
         }

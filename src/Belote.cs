@@ -231,8 +231,6 @@ public static class Belote
         {
             randa = UnityEngine.Random.Range(1, 33);
             randb = UnityEngine.Random.Range(1, 33);
-            temp = 0;
-
             temp = jeu_Pile[randa];
             jeu_Pile[randa] = jeu_Pile[randb];
             jeu_Pile[randb] = temp;
@@ -250,9 +248,8 @@ public static class Belote
         int cutpoint = UnityEngine.Random.Range(3, 30);
         int countertemp = 0;
         int c = 0;
-        i = cutpoint;
 
-        for (c = i; c < 33; c++) { countertemp++; tabtemp[countertemp] = jeu_Pile[c]; } // On Inscrit ici Les cartes retournees par laa coupe
+        for (c = cutpoint; c < 33; c++) { countertemp++; tabtemp[countertemp] = jeu_Pile[c]; } // On Inscrit ici Les cartes retournees par laa coupe
 
         for (i = 1; i < cutpoint; i++) { countertemp += 1; tabtemp[countertemp] = jeu_Pile[i]; }// On Inscrit ici les cartes du dessous par laa coupe
         System.Array.Copy(tabtemp, jeu_Pile, jeu_Pile.Length);
@@ -904,8 +901,6 @@ public static class Belote
         int RangCarteReference = 0;
         int MaitreJoueurEnCours = 0;
 
-        MaitreJoueurEnCours = 0;
-
         for (i = 0; i < 4; i++)
         {
             Num = jeu_Plis_Encours[i];
@@ -941,7 +936,6 @@ public static class Belote
         int CarteReference = 0;
         int RangCarteReference = 0;
 
-        CarteMaitrePliParJoueur = 0;
         for (i = 0; i < 4; i++)
         {
             CarteCourante = jeu_Plis_Encours[i];
@@ -1437,16 +1431,12 @@ public static class Belote
             int CouleurChoisie = Belote.CarteCoul(CarteChoisieparJoueur); //Couleur de la carte choisie
             int CouleurDemandee = Belote.CarteCoul(IdCarteDemandee); //Carte de reference
 
-            var pliencours = Belote.jeu_Plis_Encours;//jeux de plis  en cours
             bool JeMonte = Belote.PeutMonter(Joueur, Belote.CarteMaitrePlis());//Verification si le joueur peux monter
-
-            int CoulBonne = CarteCoul(jeu_Carte_PremierePosee);
-            int CoulChoisie = CarteCoul(CarteChoisieparJoueur);
 
             // Playing neither the led suit nor trump while holding trump, with the partner not
             // master, breaks the duty to trump. This is cleared below if the hand holds the led
             // suit.
-            if(CouleurDemandee != CoulChoisie && JoueurMaitrePlis() != Partenaire && MainACoul(Joueur,jeu_CoulAtout) && jeu_CoulAtout!=CoulChoisie ) //Dans Main beloteRefaite
+            if(CouleurDemandee != CouleurChoisie && JoueurMaitrePlis() != Partenaire && MainACoul(Joueur,jeu_CoulAtout) && jeu_CoulAtout!=CouleurChoisie ) //Dans Main beloteRefaite
             {
                 Avecouper = true;
            
@@ -1454,7 +1444,7 @@ public static class Belote
 
             // Trumping under the winning trump. If the hand holds a higher trump, this is the
             // couper-et-monter fault; otherwise the small-trump flag is set.
-            if(MainACoul(Joueur,jeu_CoulAtout) && !MainACoul(Joueur,CouleurDemandee) && jeu_CoulAtout == CoulChoisie  && CarteRang(CarteChoisieparJoueur) < CarteRang(Belote.CarteMaitrePlis()) && JoueurMaitrePlis() != Partenaire  ) // On l'Atout choisi a ete reclame a ce tour !  FORCE A COUPER !!  OK
+            if(MainACoul(Joueur,jeu_CoulAtout) && !MainACoul(Joueur,CouleurDemandee) && jeu_CoulAtout == CouleurChoisie  && CarteRang(CarteChoisieparJoueur) < CarteRang(Belote.CarteMaitrePlis()) && JoueurMaitrePlis() != Partenaire  ) // On l'Atout choisi a ete reclame a ce tour !  FORCE A COUPER !!  OK
             {
                 if (JeMonte == true) // et que je peux monter je peux pas faire une faute !
                 {
@@ -1470,7 +1460,7 @@ public static class Belote
 
 
             // Trump was led and a lower trump played while the hand could beat the master trump.
-            if(MainACoul(Joueur,jeu_CoulAtout) && CouleurDemandee == jeu_CoulAtout && jeu_CoulAtout == CoulChoisie && JeMonte == true  && CarteRang(CarteChoisieparJoueur) < Belote.CarteRang(Belote.CarteMaitrePlis() ) )
+            if(MainACoul(Joueur,jeu_CoulAtout) && CouleurDemandee == jeu_CoulAtout && jeu_CoulAtout == CouleurChoisie && JeMonte == true  && CarteRang(CarteChoisieparJoueur) < Belote.CarteRang(Belote.CarteMaitrePlis() ) )
             {
 
                 Avecmonter= true;
@@ -1588,9 +1578,7 @@ public static class Belote
     {
         int i = 0;
         int num = 0;
-        int TailleMain = 0;
-
-        TailleMain = Belote.Joueur_Main1.Count;
+        int TailleMain = Belote.Joueur_Main1.Count;
 
 
         int CoeurN = 1;
@@ -1628,12 +1616,6 @@ public static class Belote
 
         // Holds at most eight cards, one full hand.
         var memory = new int[8];
-
-
-        num = 0;
-        for (i = 0; i < 8; i++) { memory[i] = 0; }
-
-
 
         for (i = 1; i < 5; i++)
         {

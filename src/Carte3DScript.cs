@@ -62,14 +62,12 @@ public class Carte3DfaceScript : MonoBehaviour
         if (flipX == 4)
             flipX = -1;
 
-        int flipy_ = flipY;
-
         // Reading rend.material gives this renderer its own material instance, so the offset
         // changes only this card and not the other cards that share the texture.
         rend = GetComponent<Renderer>();
 
         // Position du rectangle de la face dans l'image des 32 cartes
-        Vector2 V2 = new Vector2(0.146f, 0.102f + Offy1) + new Vector2(0.0711f * flipX, (0.18f + Offy2) * flipy_);
+        Vector2 V2 = new Vector2(0.146f, 0.102f + Offy1) + new Vector2(0.0711f * flipX, (0.18f + Offy2) * flipY);
         // 0,0711 et 0,18 sont fonctions de la disposition des cartes dans l'image.
 
         rend.material.SetTextureOffset("_MainTex",V2);
@@ -115,7 +113,7 @@ public class CameraScript : MonoBehaviour
     public void AppelMoletteSourisPOurZoom()
     {
         float scroll = Input.GetAxis("Mouse ScrollWheel");
-        ZoomAmount += Input.GetAxis("Mouse ScrollWheel");
+        ZoomAmount += scroll;
         ZoomAmount = Mathf.Clamp(ZoomAmount, -MaxToClamp, MaxToClamp);
         // The step is capped by what remains before ZoomAmount reaches its limit. For example,
         // with MaxToClamp 10 and ZoomAmount already at 10, translateAmount is 0 and the camera
@@ -124,7 +122,7 @@ public class CameraScript : MonoBehaviour
 
          // When there is no scroll input, Mathf.Sign(0) returns 1, but translateAmount is 0, so
          // the camera does not move.
-         gameObject.transform.Translate(0, 0, translateAmount * ROTSpeed * Mathf.Sign(Input.GetAxis("Mouse ScrollWheel")));
+         gameObject.transform.Translate(0, 0, translateAmount * ROTSpeed * Mathf.Sign(scroll));
 
     }
     /// <summary>
@@ -141,22 +139,8 @@ public class CameraScript : MonoBehaviour
         // fractional rounding errors with the animations, so the camera
         // ends up being off by some fraction of a pixel.
 
-        float camX = 0.34f;
-        // The three axes are written one after another, so the result is the fixed point (0.34,
-        // 2.94, -3.5) whatever OriginalPosition holds.
-        Vector3 v3 = transform.position;
-        v3.x = camX;
-        transform.position = v3;
-
-        float camY = 2.94f;
-        Vector3 v3y = transform.position;
-        v3y.y = camY;
-        transform.position = v3y;
-
-        float camZ = -3.5f;
-        Vector3 v3z = transform.position;
-        v3z.z = camZ;
-        transform.position = v3z;
+        // The fixed point is used whatever OriginalPosition holds.
+        transform.position = new Vector3(0.34f, 2.94f, -3.5f);
 
         Debug.Log("Fin de l'animation de la Caméra");
     }// end CameraAnimEnds()
@@ -236,7 +220,6 @@ public class Carte3DObjet : MonoBehaviour
     public virtual void PlaceCarteSurChevaletNonUtilise(int pos)
     {
 
-        int NombreDeCarteDansLeChevalet = Belote.Joueur_Main1.Count;
         GameObject NomChevalet = GameObject.Find("Chevalet");
         GameObject CarteTMPObjet = gameObject.transform.parent.gameObject;
         // Calcul de la position de la carte sur le chevalet
@@ -284,8 +267,6 @@ public class Carte3DObjet : MonoBehaviour
     // Il y a un 'miroir' du pli, vers les 3 autres joueurs distants
     public virtual void DistribueCarte(int numJoueur)
     {
-       
-        UnityEngine.Vector3 v3Cible = base.transform.position;
         GameObject Cible_ = null;
 
         int PlusLongue = Belote.RenvoieTableauMain(numJoueur).Count;
@@ -335,8 +316,6 @@ public class Carte3DObjet : MonoBehaviour
     // chevalet virtuel
     public virtual IEnumerator DeplaceCartesAdversaireSurEmplacementStockage(int numJoueur)
     {
-        // On récupère la position de la carte à poser
-        UnityEngine.Vector3 v3Cible = base.transform.position;
         GameObject CibleDest = null;
 
         if (numJoueur == 2)
@@ -360,11 +339,10 @@ public class Carte3DObjet : MonoBehaviour
         // Attend la fin du déplacement des cartes distribuées
         yield return new WaitForSeconds(1.0F);       
 
-        UnityEngine.Vector3 v3CibleDistDest = new Vector3(CibleDest.transform.position.x, CibleDest.transform.position.y, CibleDest.transform.position.z);
         // This places the card at once, with no animation. numJoueur here is always 2 to 4,
         // because DistribueCarte only starts this coroutine for those players.
         if (numJoueur != 1)
-            PositioneCarte(v3CibleDistDest);
+            PositioneCarte(CibleDest.transform.position);
 
     }
     //
@@ -497,18 +475,13 @@ public class Carte3DObjet : MonoBehaviour
         bool P = true;
         if (Belote.jeu_JoueurEnCours == 1)
         {
-            bool V1 = false;
-            bool V2 = false;
-            bool V3 = false;
-            bool V4 = false;
-
-            V1 = GameObject.Find("Panel-NewGame").GetComponent<UI_PanelNewGame>().visible;
-            V2 = GameObject.Find("Panel-Options").GetComponent<UI_PanelOptions>().visible;
-            V3 = GameObject.Find("Panel-Enregistrement").GetComponent<UI_PanelEnregistrement>().visible;
-            V4 = GameObject.Find("Panel-Score").GetComponent<UI_PanelScore>().visible;
+            bool V1 = GameObject.Find("Panel-NewGame").GetComponent<UI_PanelNewGame>().visible;
+            bool V2 = GameObject.Find("Panel-Options").GetComponent<UI_PanelOptions>().visible;
+            bool V3 = GameObject.Find("Panel-Enregistrement").GetComponent<UI_PanelEnregistrement>().visible;
+            bool V4 = GameObject.Find("Panel-Score").GetComponent<UI_PanelScore>().visible;
             // If any UI panel is open, card selection is blocked so that a click on the panel
             // cannot play a card behind it.
-            if (V1 || V2 || V3 || V4 == true)
+            if (V1 || V2 || V3 || V4)
             {
                 P = false;
             }
@@ -586,7 +559,6 @@ public class Carte3DObjet : MonoBehaviour
     // Retourne la carte face vers le haut
     public virtual void RetourneCarteFaceVersLeHaut()
     {
-        var objA = GameObject.Find("Table");
         Vector3 EAngles = new Vector3(0.0f, 0.0f, 180.0f);
 
         iTween.RotateTo(CarteObjet, iTween.Hash("rotation", EAngles, "time", 2, "delay", 1));

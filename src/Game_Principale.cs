@@ -44,10 +44,8 @@ public class Game_Principale : MonoBehaviour
 		GameObject Obj1 = GameObject.Find ("Panel-Prends1");
 		GameObject Obj2 = GameObject.Find ("Panel-Prends2");
 
-		UI_PanelPrends1 PanelPrends1 = Obj1.GetComponent<UI_PanelPrends1> ();
 		Obj1.SendMessage ("HidePanel");
 
-		UI_PanelPrends2 PanelPrends2 = Obj2.GetComponent<UI_PanelPrends2> ();
 		Obj2.SendMessage ("HidePanel");
 
 		Debug.Log ("Partie interrompue par joueur"); 
@@ -79,8 +77,7 @@ public class Game_Principale : MonoBehaviour
 		Melange ();
 		// jeu_Speed scales every WaitForSeconds and every iTween animation in the game.
 		Time.timeScale = jeu_Speed;
-		GameObject Panel_Interface;
-		Panel_Interface = GameObject.Find ("Panel-Score");
+		GameObject Panel_Interface = GameObject.Find ("Panel-Score");
 		Panel_Interface.SendMessage ("ScoreColumnClear");
 		Gm.SetGameState (ClassGameState.PhaseType.Phase_NouvelleMene);
 	}
@@ -217,10 +214,8 @@ public class Game_Principale : MonoBehaviour
 			GameObject Panel_Interface1 = GameObject.Find ("Panel-Prends1");
 			UI_PanelPrends1 PanelPrends1 = Panel_Interface1.GetComponent<UI_PanelPrends1> ();
 			Panel_Interface1.SendMessage ("ShowPanel");
-			sortie = false;
 			while (sortie == false) {
 				yield return null;
-				PanelPrends1 = Panel_Interface1.GetComponent<UI_PanelPrends1> ();
 				if (PanelPrends1.Prends == true || PanelPrends1.PrendsPas == true) {
 					if (PanelPrends1.Prends == true) {
 						jeu_Preneur = 1;
@@ -252,7 +247,6 @@ public class Game_Principale : MonoBehaviour
 			int atout = 0;
 			while (atout == 0) {
 				yield return null;
-				PanelPrends2 = Panel_Interface1.GetComponent<UI_PanelPrends2> ();
 				if (PanelPrends2.PrendsACoeur == true) {
 					atout = 2;
 				}
@@ -300,8 +294,7 @@ public class Game_Principale : MonoBehaviour
 		}
 		CalculePointsFinauxRealises ();
 		Debug.Log ("Score final nous : " + jeu_PtsGlobalNous.ToString () + " eux : " + jeu_PtsGlobalEux.ToString ());
-		GameObject Panel_Interface;
-		Panel_Interface = GameObject.Find ("Panel-Score");
+		GameObject Panel_Interface = GameObject.Find ("Panel-Score");
 		Panel_Interface.SendMessage ("ScoreTextPointsFinMeneClear");
 		Fini = GameVerifieSiFinDePartie ();
 		StartCoroutine (GameAfficheScores ());
@@ -401,8 +394,7 @@ public class Game_Principale : MonoBehaviour
 				yield return new WaitForSeconds (8);
 				sortie = true;
 			}
-			UI_PanelScore PanelScore_Class;
-			PanelScore_Class = PanelScore.GetComponent<UI_PanelScore> ();
+			UI_PanelScore PanelScore_Class = PanelScore.GetComponent<UI_PanelScore> ();
 
 			if (PanelScore_Class.ModalButtonClicked == true) {
 				sortie = true;
@@ -509,8 +501,7 @@ public class Game_Principale : MonoBehaviour
 		Debug.Log ("Recherche Preneur");
 		yield return new WaitForSeconds (2);
 		jeu_Preneur = 0;
-		int Tour;
-		Tour = 1;
+		int Tour = 1;
 		// Only updated when someone passes, so it gives the last round in which a pass happened.
 		int TourDeprise = 0;
 		
@@ -595,7 +586,6 @@ public class Game_Principale : MonoBehaviour
 		}
 		GameObject Pos_Fin = null;
 		GameObject Pos_Depart = null;
-		Vector3 Pos_Depart1 = TexAnimer.transform.position;
 		switch (joueurNum) {
 		case 1:
 			Pos_Fin = GameObject.Find ("P1Arrivee");
@@ -667,10 +657,8 @@ public class Game_Principale : MonoBehaviour
 	public virtual void GameAfficheCartesJ1 ()
 	{
 		int Pos = 0;
-		int NumCarte;
-		foreach (int i in Joueur_Main1) {
+		foreach (int NumCarte in Joueur_Main1) {
 			Pos = Pos + 1;
-			NumCarte = i;
 			GameObject Cartefred = GameGetCarteobject (NumCarte);
 			Cartefred.SendMessage ("PlaceCarteSurChevalet", Pos);
 		}
@@ -752,8 +740,7 @@ public class Game_Principale : MonoBehaviour
 
 	public virtual IEnumerator GameSyncroniseLePaquetAvecLaClasseBelote ()
 	{
-		Vector3 PosPaquet;
-		PosPaquet = GameGetPositionDuPaquet ();
+		Vector3 PosPaquet = GameGetPositionDuPaquet ();
 		Debug.Log ("Syncronise Le Paquet Avec La Classe Belote");  
 		int NumCarte = 0;
 		for (int Position = 1; Position < 33; Position++) {
@@ -799,10 +786,9 @@ public class Game_Principale : MonoBehaviour
 				}
 				yield return new WaitForSeconds (0.2f);
 			}
-			int NumCarte = 0;
 			// Deals from the top of the pile downward, indices 32 to 13. That leaves index 12 as
 			// the proposed card and 11 to 1 for the second deal.
-			NumCarte = jeu_Pile [33 - i];
+			int NumCarte = jeu_Pile [33 - i];
 			GameObject Cartefred = GameGetCarteobject (NumCarte);
 			Cartefred.SendMessage ("DistribueCarte", jeu_JoueurRecevantLaDonne);
 			GameSendCartesToMainDansClassBelote (jeu_JoueurRecevantLaDonne, NumCarte);
@@ -920,14 +906,12 @@ public class Game_Principale : MonoBehaviour
 		jeu_SensRotation = PlayerPrefs.GetInt ("jeu_SensRotation", 1);
 		jeu_MontreScoreFindeMene = PlayerPrefs.GetInt ("jeu_MontreScoreFinMene", 1) == 1;
 		
-		GameObject Panel_Reglage;
-		GameObject Panel_NewGame;
-		Panel_Reglage = GameObject.Find ("Panel-Options");
+		GameObject Panel_Reglage = GameObject.Find ("Panel-Options");
 		Panel_Reglage.SendMessage ("PanelOptions_SetOnLoadToggleValueMontreScoreFindeMeneDujeu", jeu_MontreScoreFindeMene);
 		Panel_Reglage.SendMessage ("PanelOptions_SetOnLoadToggleValuejeu_Speed", jeu_Speed);
 		Panel_Reglage.SendMessage ("PanelOptions_SetOnLoadToggleValuejeu_MelangeAchaqueDonne", jeu_MelangeAchaqueDonne);
 		Panel_Reglage.SendMessage ("PanelOptions_SetOnLoadToggleValueSonDujeu", jeu_SonDuJeu);
-		Panel_NewGame = GameObject.Find ("Panel-NewGame");
+		GameObject Panel_NewGame = GameObject.Find ("Panel-NewGame");
 		Panel_NewGame.SendMessage ("PanelNewGame_SetOnLoadToggleValuejeu_SensRotation", jeu_SensRotation);
 
 	}
@@ -935,10 +919,8 @@ public class Game_Principale : MonoBehaviour
 	public virtual void GameSauvegardeDesPreferencesJoueur ()
 	{
 		PlayerPrefs.SetInt ("jeu_Speed", jeu_Speed);
-		bool temp = jeu_MelangeAchaqueDonne;
-		PlayerPrefs.SetInt ("PanelOptions_SetOnLoadToggleValuejeu_MelangeAchaqueDonne", temp == true ? 1 : 0);
-		temp = jeu_SonDuJeu;
-		PlayerPrefs.SetInt ("PanelOptions_SetOnLoadToggleValuejeu_Son", temp == true ? 1 : 0);
+		PlayerPrefs.SetInt ("PanelOptions_SetOnLoadToggleValuejeu_MelangeAchaqueDonne", jeu_MelangeAchaqueDonne == true ? 1 : 0);
+		PlayerPrefs.SetInt ("PanelOptions_SetOnLoadToggleValuejeu_Son", jeu_SonDuJeu == true ? 1 : 0);
 		PlayerPrefs.SetInt ("jeu_SensRotation", jeu_SensRotation);
 		PlayerPrefs.SetInt ("jeu_MontreScoreFinMene", jeu_MontreScoreFindeMene == true ? 1 : 0);
 		// Written on quit, so options changed during play persist only if the application closes

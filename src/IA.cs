@@ -15,8 +15,7 @@ public static class IA
 
     public static int GetCarteAjouer(int Joueur)
     {
-        int    Numcarte = -1;
-        Numcarte = ChoixMeilleureCarte(Joueur);
+        int    Numcarte = ChoixMeilleureCarte(Joueur);
 
         if (Numcarte <= 0)
         {
@@ -42,8 +41,7 @@ public static class IA
 
     public static int ChoixCarteValideParDefaut(int Joueur)
     {
-        List<int> Tablecarte = new List<int> {0};
-        Tablecarte = Belote.RenvoieTableauMain(Joueur);
+        List<int> Tablecarte = Belote.RenvoieTableauMain(Joueur);
 
         int chosencarte = 0;
         string SuiviLog ="";
@@ -80,20 +78,16 @@ public static class IA
         bool PartenaireAaPlusDAtout = false;
         int CarteMaitreItalienne = 0;
         string SuiviLog = "";
-        List<int> Tablecarte = new List<int> {0};
-        Tablecarte = Belote.RenvoieTableauMain_UniquementCartesJouables(Joueur);
+        List<int> Tablecarte = Belote.RenvoieTableauMain_UniquementCartesJouables(Joueur);
 
         int    Coul_Atout = Belote.jeu_CoulAtout;
-        int    ValeurValetdeMain = Belote.Numero_Carte_Valeur_Dans_Main(Tablecarte, Coul_Atout, 20);
-        int    ValeurDe9Demain =  Belote.Numero_Carte_Valeur_Dans_Main(Tablecarte, Coul_Atout, 14);
-        int    CarteJ_Quand_Valet = Belote.Numero_Carte_Valeur_Dans_Main(Tablecarte, Coul_Atout, 11);
         int    varCarteAChoisir = 0;
         int    varAppel = 0;
         bool   FournitPas = false;
         int    CarteQuCheck = Belote.Numero_Carte_Valeur_Dans_Main(Tablecarte,0,11);
         int    varCoulCarteQuCheck = Belote.CarteCoul(CarteQuCheck);
         int    varCarteJoueurMaitrePlisApresPonte = Belote.Numero_Carte_DePlusValeur_Max_Dans_Main(Tablecarte,varCoulCarteQuCheck,4);
-        int    Preneur =   Belote.jeu_Preneur;;
+        int    Preneur =   Belote.jeu_Preneur;
         bool    MaitreAtout=false;
         bool    MaitreCouleur=false;
         bool    CanTrumpAnyway=false;
@@ -300,7 +294,7 @@ public static class IA
                 if (bFirstPlayedCardByCurrentPliIsntTrump)
                 {
                     SuiviLog += "- Ai _  Constat : Mais je peux fournir  à la couleur demandée\n";
-                    varCarteAChoisir = Belote.Numero_Carte_DePlusFaibleValeur_Dans_Main(Tablecarte, FirstPlayedCardByCurrentPli); ;
+                    varCarteAChoisir = Belote.Numero_Carte_DePlusFaibleValeur_Dans_Main(Tablecarte, FirstPlayedCardByCurrentPli);
                     SuiviLog += "- Ai _ Décision : Joue une carte de faible valeur à la couleur demandée\n";
                 }
 
@@ -329,8 +323,7 @@ public static class IA
 
                         SuiviLog += "- Ai _  Constat : Je ne peux pas couper\n";
 
-                        int Discard;
-                        Discard = Belote.Numero_Carte_A_Defausser_A_Autre_Couleur_SurPartenaire(Tablecarte, FirstPlayedCardByCurrentPli, Belote.jeu_Coup);
+                        int Discard = Belote.Numero_Carte_A_Defausser_A_Autre_Couleur_SurPartenaire(Tablecarte, FirstPlayedCardByCurrentPli, Belote.jeu_Coup);
 
                         SuiviLog = SuiviLog + "- Ai _  Constat : Je voudrais bien me defausser du " + Belote.CarteStr(Discard) + "\n";
  
@@ -396,7 +389,6 @@ public static class IA
     }
     public static void AnalyseLesCartespassees(int J, int CarteJouee, bool FournitPas, int CoulDappel)
     {
-        int CarteMaitre = Belote.CarteMaitrePlis();
         if (FournitPas)
         {
             Debug.Log("Le Joueur " + Belote.jeu_JoueurEnCours.ToString() + "semble ne pas fournir à Atout sur ce coup ");

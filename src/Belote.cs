@@ -440,12 +440,12 @@ public static class Belote
         // LA BELOTE !!!!!!!!!!!!!!!!!!!!!!!!!!
         if(belote_PourNous.Contains(jeu_BeloteAnnonceeParJoueurNum)){
             ValeurContrat =91;
-            ValeurBonus =20;
+            ValeurBonus =jeu_AnnoncesValeur_Belote;
         }
 
         if(belote_PourEux.Contains(jeu_BeloteAnnonceeParJoueurNum)){
             ValeurContrat =91;
-            ValeurBonusEux =20;
+            ValeurBonusEux =jeu_AnnoncesValeur_Belote;
         }
 
             
@@ -1581,35 +1581,35 @@ public static class Belote
         int TailleMain = Belote.Joueur_Main1.Count;
 
 
-        int CoeurN = 1;
-        int TrefleN = 2;
+        int CarreauN = 1;
+        int CoeurN = 2;
         int PiqueN = 3;
-        int CarreauN = 4;
+        int TrefleN = 4;
 
         int[] colors = new int[4];
-        int[] colors_Trefle = { CoeurN, PiqueN, TrefleN, CarreauN };
-        int[] colors_Carreau = { PiqueN, TrefleN, CarreauN, CoeurN };
-        int[] colors_Coeur = { PiqueN, CoeurN, CarreauN, TrefleN };
-        int[] colors_Pique = { TrefleN, CarreauN, CoeurN, PiqueN };
-        int[] colors_AutoUni = { CoeurN, PiqueN, TrefleN, CarreauN };
+        int[] colors_Trefle = { CarreauN, PiqueN, CoeurN, TrefleN };
+        int[] colors_Carreau = { PiqueN, CoeurN, TrefleN, CarreauN };
+        int[] colors_Coeur = { PiqueN, CarreauN, TrefleN, CoeurN };
+        int[] colors_Pique = { CoeurN, TrefleN, CarreauN, PiqueN };
+        int[] colors_AutoUni = { CarreauN, PiqueN, CoeurN, TrefleN };
 
         if (jeu_CoulAtout == 0)
         {
             colors = colors_AutoUni;
         }
-        if (jeu_CoulAtout == 1)
+        if (jeu_CoulAtout == CarreauN)
         {
             colors = colors_Carreau;
         }
-        if (jeu_CoulAtout == 2)
+        if (jeu_CoulAtout == CoeurN)
         {
             colors = colors_Coeur;
         }
-        if (jeu_CoulAtout == 3)
+        if (jeu_CoulAtout == PiqueN)
         {
             colors = colors_Pique;
         }
-        if (jeu_CoulAtout == 4)
+        if (jeu_CoulAtout == TrefleN)
         {
             colors = colors_Trefle;
         }

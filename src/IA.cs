@@ -75,8 +75,8 @@ public static class IA
     {
 
         bool AtoutsEncoreDehors = false;
-        bool PartenaireAaPlusDAtout = false;
-        int CarteMaitreItalienne = 0;
+        bool AdversairesNOntPlusDAtout = false;
+        int CarteMaitreCouleurDemandee = 0;
         string SuiviLog = "";
         List<int> Tablecarte = Belote.RenvoieTableauMain_UniquementCartesJouables(Joueur);
 
@@ -84,40 +84,40 @@ public static class IA
         int    varCarteAChoisir = 0;
         int    varAppel = 0;
         bool   FournitPas = false;
-        int    CarteQuCheck = Belote.Numero_Carte_Valeur_Dans_Main(Tablecarte,0,11);
-        int    varCoulCarteQuCheck = Belote.CarteCoul(CarteQuCheck);
-        int    varCarteJoueurMaitrePlisApresPonte = Belote.Numero_Carte_DePlusValeur_Max_Dans_Main(Tablecarte,varCoulCarteQuCheck,4);
+        int    CarteAs = Belote.Numero_Carte_Valeur_Dans_Main(Tablecarte,0,11);
+        int    varCoulCarteAs = Belote.CarteCoul(CarteAs);
+        int    varCartePourAppel = Belote.Numero_Carte_DePlusValeur_Max_Dans_Main(Tablecarte,varCoulCarteAs,4);
         int    Preneur =   Belote.jeu_Preneur;
         bool    MaitreAtout=false;
         bool    MaitreCouleur=false;
         bool    CanTrumpAnyway=false;
-        int     FirstPlayedCardByCurrentPli = -1;
-        bool    bFirstPlayedCardByCurrentPliIsntTrump=false;
+        int     CouleurDemandee = -1;
+        bool    bPeutFournir=false;
 
         int     Numero_MonEquipier = Belote.Partenaire(Joueur);                // Variable local = numero partenaire
-        int     Numero_MonEquipier_1 = 0;
-        int     Numero_MonEquipier_2 = 0;
-        bool    QuelquAUneCoupeEtEstMaitre = false;
+        int     Numero_AdversaireGauche = 0;
+        int     Numero_AdversaireDroit = 0;
+        bool    AdversaireACoupeEtEstMaitre = false;
         
         int     QQuonAcoupe_QuiEstMaitre = Belote.Numero_JoueurQuiaCoupeEtEstMaitre();
 
         switch (Joueur)
         {
             case 1:
-                Numero_MonEquipier_1 = 4;
-                Numero_MonEquipier_2 = 2;
+                Numero_AdversaireGauche = 4;
+                Numero_AdversaireDroit = 2;
                 break;
             case 2:
-                Numero_MonEquipier_1 = 1;
-                Numero_MonEquipier_2 = 3;
+                Numero_AdversaireGauche = 1;
+                Numero_AdversaireDroit = 3;
                 break;
             case 3:
-                Numero_MonEquipier_1 = 2;
-                Numero_MonEquipier_2 = 4;
+                Numero_AdversaireGauche = 2;
+                Numero_AdversaireDroit = 4;
                 break;
             case 4:
-                Numero_MonEquipier_1 = 3;
-                Numero_MonEquipier_2 = 1;
+                Numero_AdversaireGauche = 3;
+                Numero_AdversaireDroit = 1;
                 break;
 
         }
@@ -129,9 +129,9 @@ public static class IA
 
 
 
-        if (QQuonAcoupe_QuiEstMaitre == Numero_MonEquipier_1 | QQuonAcoupe_QuiEstMaitre == Numero_MonEquipier_2)
+        if (QQuonAcoupe_QuiEstMaitre == Numero_AdversaireGauche | QQuonAcoupe_QuiEstMaitre == Numero_AdversaireDroit)
         {
-            QuelquAUneCoupeEtEstMaitre = true;
+            AdversaireACoupeEtEstMaitre = true;
         }
 
         bool QueLequipierEstMaitre = false;
@@ -157,16 +157,16 @@ public static class IA
             AtoutsEncoreDehors  = true;
         }
 
-        if (Belote.jeu_Analyse_JoueurAplusAtout[Numero_MonEquipier_1] && Belote.jeu_Analyse_JoueurAplusAtout[Numero_MonEquipier_2])
+        if (Belote.jeu_Analyse_JoueurAplusAtout[Numero_AdversaireGauche] && Belote.jeu_Analyse_JoueurAplusAtout[Numero_AdversaireDroit])
         {
-            PartenaireAaPlusDAtout = true;
+            AdversairesNOntPlusDAtout = true;
         }
 
         if (Belote.jeu_Coup > 1)
         {
-            FirstPlayedCardByCurrentPli = Belote.CarteCoul(Belote.jeu_Carte_PremierePosee);
-            bFirstPlayedCardByCurrentPliIsntTrump = Belote.MainACoul(Joueur,FirstPlayedCardByCurrentPli);
-            CarteMaitreItalienne = Belote.Numero_Carte_Maitre_Dans_Main(Tablecarte,FirstPlayedCardByCurrentPli);
+            CouleurDemandee = Belote.CarteCoul(Belote.jeu_Carte_PremierePosee);
+            bPeutFournir = Belote.MainACoul(Joueur,CouleurDemandee);
+            CarteMaitreCouleurDemandee = Belote.Numero_Carte_Maitre_Dans_Main(Tablecarte,CouleurDemandee);
         }
         // Definition des variables commune. FIN
 
@@ -174,7 +174,7 @@ public static class IA
         SuiviLog = SuiviLog + "Atouts encore dehors pour joueur : " + Belote.AtoutsEncoreDehors(Joueur).ToString() + " Coup: " + Belote.jeu_Coup.ToString() + " </color>\n ";
         SuiviLog = SuiviLog + "Partenaire maitre ? : " + QueLequipierEstMaitre.ToString() + "\n ";
         SuiviLog = SuiviLog + "Joueur qui est maitre  : " + Belote.JoueurMaitrePlis().ToString() + "\n ";
-        SuiviLog = SuiviLog + "Opposants ont coupé ? : " + QuelquAUneCoupeEtEstMaitre.ToString() + "\n ";
+        SuiviLog = SuiviLog + "Opposants ont coupé ? : " + AdversaireACoupeEtEstMaitre.ToString() + "\n ";
         SuiviLog = SuiviLog + "QQun à coupé et est maitre ? : Joueur numéro : " + QQuonAcoupe_QuiEstMaitre.ToString() + "\n ";
         SuiviLog = SuiviLog + "Joueur 1 fournit a plus d'atout : " + Belote.jeu_Analyse_JoueurAplusAtout[1].ToString() + "\n";
         SuiviLog = SuiviLog + "Joueur 2 fournit a plus d'atout : " + Belote.jeu_Analyse_JoueurAplusAtout[2].ToString() + "\n";
@@ -193,7 +193,7 @@ public static class IA
 
                 if (MaitreAtout && AtoutsEncoreDehors)
                 {
-                    if (!PartenaireAaPlusDAtout)
+                    if (!AdversairesNOntPlusDAtout)
                     {
 
                         SuiviLog += "- Ai _ Décision : Preneur Joue un atout maitre il en reste dehors\n";
@@ -206,7 +206,7 @@ public static class IA
                     }
                 }
 
-                if (varCarteAChoisir == 0 & AtoutsEncoreDehors && !PartenaireAaPlusDAtout)
+                if (varCarteAChoisir == 0 & AtoutsEncoreDehors && !AdversairesNOntPlusDAtout)
                 {
                     SuiviLog += "- Ai _ Décision : Preneur Joue une carte non maitre à l'atout\n";
                     varCarteAChoisir = Belote.Numero_Carte_DePlusFaibleValeur_Dans_Main(Tablecarte, Coul_Atout);
@@ -272,38 +272,38 @@ public static class IA
         {
             SuiviLog += "- Ai _ Reflechis dans le cadre du deuxième, troisième, et (quatrième coup modifiable)\n";
 
-            if (CarteMaitreItalienne > 0)
+            if (CarteMaitreCouleurDemandee > 0)
             {
                 SuiviLog += "- Ai _  Constat : Je possede une carte maitre à la couleur demandée\n";
-                if (!QuelquAUneCoupeEtEstMaitre)
+                if (!AdversaireACoupeEtEstMaitre)
                 {
-                    varCarteAChoisir = Belote.Numero_Carte_Maitre_Dans_Main(Tablecarte, FirstPlayedCardByCurrentPli);
+                    varCarteAChoisir = Belote.Numero_Carte_Maitre_Dans_Main(Tablecarte, CouleurDemandee);
                     SuiviLog += "- Ai _  Décision : Pas coupé donc joue une carte maitre à la couleur demandée\n";
                 }
                 else
                 {
                     SuiviLog += "- Ai _  Décision : Ne joue pas une carte maitre à la couleur demandée car elle a été coupée\n";
-                    varCarteAChoisir = Belote.Numero_Carte_DePlusFaibleValeur_Dans_Main(Tablecarte, FirstPlayedCardByCurrentPli);
+                    varCarteAChoisir = Belote.Numero_Carte_DePlusFaibleValeur_Dans_Main(Tablecarte, CouleurDemandee);
                 }
             }
 
-            if (CarteMaitreItalienne <= 0)
+            if (CarteMaitreCouleurDemandee <= 0)
             {
                 SuiviLog += "- Ai _  Constat : Je ne possede pas de carte maitre à la couleur demandée\n";
 
-                if (bFirstPlayedCardByCurrentPliIsntTrump)
+                if (bPeutFournir)
                 {
                     SuiviLog += "- Ai _  Constat : Mais je peux fournir  à la couleur demandée\n";
-                    varCarteAChoisir = Belote.Numero_Carte_DePlusFaibleValeur_Dans_Main(Tablecarte, FirstPlayedCardByCurrentPli);
+                    varCarteAChoisir = Belote.Numero_Carte_DePlusFaibleValeur_Dans_Main(Tablecarte, CouleurDemandee);
                     SuiviLog += "- Ai _ Décision : Joue une carte de faible valeur à la couleur demandée\n";
                 }
 
 
-                if (!bFirstPlayedCardByCurrentPliIsntTrump)
+                if (!bPeutFournir)
                 {
                     SuiviLog += "- Ai _  Constat : Et je ne peux pas fournir  à la couleur demandée\n";
 
-                    if (MaitreAtout & QuelquAUneCoupeEtEstMaitre)
+                    if (MaitreAtout & AdversaireACoupeEtEstMaitre)
                     {
                         SuiviLog += "- Ai _  Decision : Mais j'ai de l'atout apparement c'est coupé je monte\n";
                         varCarteAChoisir = Belote.Numero_Carte_Maitre_Dans_Main(Tablecarte, Coul_Atout);
@@ -323,7 +323,7 @@ public static class IA
 
                         SuiviLog += "- Ai _  Constat : Je ne peux pas couper\n";
 
-                        int Discard = Belote.Numero_Carte_A_Defausser_A_Autre_Couleur_SurPartenaire(Tablecarte, FirstPlayedCardByCurrentPli, Belote.jeu_Coup);
+                        int Discard = Belote.Numero_Carte_A_Defausser_A_Autre_Couleur_SurPartenaire(Tablecarte, CouleurDemandee, Belote.jeu_Coup);
 
                         SuiviLog = SuiviLog + "- Ai _  Constat : Je voudrais bien me defausser du " + Belote.CarteStr(Discard) + "\n";
  
@@ -337,11 +337,11 @@ public static class IA
 
                             SuiviLog += "- Ai _ Constat : Partenaire PAS maitre, pas  de defausse, je ne peux pas fournir je joue une carte de faible valeur non atout, mais je choisis pas là \n";
 
-                            if (QueLequipierEstMaitre && (CarteQuCheck > 0) && (varCarteJoueurMaitrePlisApresPonte > 0))
+                            if (QueLequipierEstMaitre && (CarteAs > 0) && (varCartePourAppel > 0))
                             {
-                                SuiviLog = SuiviLog + "- Ai _ Décision : Joueur fait un Appel a " + Belote.CoulStr(varCoulCarteQuCheck) + "\n";
-                                varAppel = Belote.CarteCoul(varCarteJoueurMaitrePlisApresPonte);
-                                varCarteAChoisir = varCarteJoueurMaitrePlisApresPonte;
+                                SuiviLog = SuiviLog + "- Ai _ Décision : Joueur fait un Appel a " + Belote.CoulStr(varCoulCarteAs) + "\n";
+                                varAppel = Belote.CarteCoul(varCartePourAppel);
+                                varCarteAChoisir = varCartePourAppel;
                             }
                             else
                             {
@@ -364,9 +364,9 @@ public static class IA
  
         }
 
-        if (Belote.jeu_Coup == 4 && CarteMaitreItalienne > 0 & !QuelquAUneCoupeEtEstMaitre)
+        if (Belote.jeu_Coup == 4 && CarteMaitreCouleurDemandee > 0 & !AdversaireACoupeEtEstMaitre)
         {
-            varCarteAChoisir = Belote.Numero_Carte_Maitre_JusteAuDessus_Dans_Main(Tablecarte, FirstPlayedCardByCurrentPli);
+            varCarteAChoisir = Belote.Numero_Carte_Maitre_JusteAuDessus_Dans_Main(Tablecarte, CouleurDemandee);
             SuiviLog += "- Ai _ Nouvelle Décision : Joueur au quatrieme coup Joue une carte maitre Juste au dessus à la couleur demandée, impasse\n";
         }
 
@@ -375,7 +375,7 @@ public static class IA
 
         if (Belote.CarteCoul(varCarteAChoisir) != Coul_Atout)
         {
-            if (Belote.jeu_Coup > 1 && (FirstPlayedCardByCurrentPli == Coul_Atout || !bFirstPlayedCardByCurrentPliIsntTrump))
+            if (Belote.jeu_Coup > 1 && (CouleurDemandee == Coul_Atout || !bPeutFournir))
             {
                 FournitPas = true;
             }

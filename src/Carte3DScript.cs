@@ -220,11 +220,11 @@ public class Carte3DObjet : MonoBehaviour
     public virtual void PlaceCarteSurChevaletNonUtilise(int pos)
     {
 
-        GameObject NomChevalet = GameObject.Find("Chevalet");
+        GameObject chevalet = GameObject.Find("Chevalet");
         GameObject CarteTMPObjet = gameObject.transform.parent.gameObject;
         // Calcul de la position de la carte sur le chevalet
-        Vector3 V3EndPosition = new Vector3(NomChevalet.transform.position.x - 2 + pos * 0.5f, NomChevalet.transform.position.y + 2.0f, NomChevalet.transform.position.z + 0.2f + 0.06f * -pos);
-        Vector3 V3Angle = NomChevalet.transform.eulerAngles;
+        Vector3 V3EndPosition = new Vector3(chevalet.transform.position.x - 2 + pos * 0.5f, chevalet.transform.position.y + 2.0f, chevalet.transform.position.z + 0.2f + 0.06f * -pos);
+        Vector3 V3Angle = chevalet.transform.eulerAngles;
         CartePositionsurJoueur1 = pos;
 
         iTween.RotateTo(CarteTMPObjet, iTween.Hash("rotation", V3Angle, "islocal", false, "time", 2));
@@ -242,18 +242,18 @@ public class Carte3DObjet : MonoBehaviour
         GameObject CarteTMPObjet = gameObject.transform.parent.gameObject;
         //
         float startX = -2 - NombreDeCarteDansLeChevalet - 2;
-        float endX = (2 + NombreDeCarteDansLeChevalet + 2 - startX) / Mathf.Max(1, NombreDeCarteDansLeChevalet - 1);
-        float valX = startX + (pos - 1) * endX;
+        float stepX = (2 + NombreDeCarteDansLeChevalet + 2 - startX) / Mathf.Max(1, NombreDeCarteDansLeChevalet - 1);
+        float valX = startX + (pos - 1) * stepX;
 
         // Calcul de la position de la carte sur le chevalet
         Vector3 V3EndPosition1 = new Vector3(chevalet.transform.position.x - 2 + pos * 0.7f, chevalet.transform.position.y + pos * 0.05f, chevalet.transform.position.z);
         Vector3 V3Angle1 = chevalet.transform.eulerAngles;
-        float angleX = chevalet.transform.eulerAngles.y;
+        float angleY = chevalet.transform.eulerAngles.y;
         V3Angle1.x = chevalet.transform.eulerAngles.x;
         // The fan offset valX is added to both Y and Z, each based on the rack's Y angle. X keeps
         // the rack's own tilt.
-        V3Angle1.y = angleX + valX;
-        V3Angle1.z = angleX + valX;
+        V3Angle1.y = angleY + valX;
+        V3Angle1.z = angleY + valX;
         CartePositionsurJoueur1 = pos;
 
         iTween.RotateTo(CarteTMPObjet, iTween.Hash("rotation", V3Angle1, "islocal", false, "time", 2));
@@ -269,11 +269,11 @@ public class Carte3DObjet : MonoBehaviour
     {
         GameObject Cible_ = null;
 
-        int PlusLongue = Belote.RenvoieTableauMain(numJoueur).Count;
+        int NombreCartesEnMain = Belote.RenvoieTableauMain(numJoueur).Count;
         // Both the X and the Y offsets come from the number of cards already in that player's
         // hand. For example, 7 cards shift the target 7 units along X and 1 unit up along Y,
         // because 7 / 5 is 1.
-        int V3Anc = PlusLongue / 5;
+        int DecalageY = NombreCartesEnMain / 5;
 
         if (numJoueur == 1)
         {
@@ -300,7 +300,7 @@ public class Carte3DObjet : MonoBehaviour
         }
 
         // If numJoueur is not between 1 and 4, Cible_ stays null and this line throws.
-        UnityEngine.Vector3 v3CibleDist = new Vector3(Cible_.transform.position.x + PlusLongue, Cible_.transform.position.y + V3Anc, Cible_.transform.position.z);
+        UnityEngine.Vector3 v3CibleDist = new Vector3(Cible_.transform.position.x + NombreCartesEnMain, Cible_.transform.position.y + DecalageY, Cible_.transform.position.z);
         DistribueCarteSurCible(v3CibleDist);
 
         // Pour le joueur 2,3 ou 4 on simule le déplacement des cartes du chevalet
@@ -372,17 +372,17 @@ public class Carte3DObjet : MonoBehaviour
     public virtual void JoueCarteDepuisPosition(int numJoueur)
     {
 
-        GameObject NomPosition = null;
+        GameObject PositionJoueur = null;
         GameObject Arrivee = null;
 
         // POSITIONNEMENT de la carte en cours
         // On prend le sol correct qui correspond à sa position dans le jeu (le numéro passé en argument)
         if (numJoueur == 1)
         {
-            NomPosition = GameObject.Find("P1Position");
+            PositionJoueur = GameObject.Find("P1Position");
             // The card is snapped to the seat first so that the lerp toward the Arrivee point
             // always starts from the same spot.
-            CarteObjet.transform.position = NomPosition.transform.position;
+            CarteObjet.transform.position = PositionJoueur.transform.position;
 
             // C'est la Destination de l'animation
             Arrivee = GameObject.Find("P1Arrivee");
@@ -392,8 +392,8 @@ public class Carte3DObjet : MonoBehaviour
 
         if (numJoueur == 2)
         {
-            NomPosition = GameObject.Find("P2Position");
-            CarteObjet.transform.position = NomPosition.transform.position;
+            PositionJoueur = GameObject.Find("P2Position");
+            CarteObjet.transform.position = PositionJoueur.transform.position;
 
             // C'est la Destination de l'animation
             Arrivee = GameObject.Find("P2Arrivee");
@@ -403,8 +403,8 @@ public class Carte3DObjet : MonoBehaviour
 
         if (numJoueur == 3)
         {
-            NomPosition = GameObject.Find("P3Position");
-            CarteObjet.transform.position = NomPosition.transform.position;
+            PositionJoueur = GameObject.Find("P3Position");
+            CarteObjet.transform.position = PositionJoueur.transform.position;
 
             // C'est la Destination de l'animation
             Arrivee = GameObject.Find("P3Arrivee");
@@ -415,8 +415,8 @@ public class Carte3DObjet : MonoBehaviour
         if (numJoueur == 4)
         {
 
-            NomPosition = GameObject.Find("P4Position");
-            CarteObjet.transform.position = NomPosition.transform.position;
+            PositionJoueur = GameObject.Find("P4Position");
+            CarteObjet.transform.position = PositionJoueur.transform.position;
 
             // C'est la Destination de l'animation
             Arrivee = GameObject.Find("P4Arrivee");
@@ -472,22 +472,22 @@ public class Carte3DObjet : MonoBehaviour
     // un clic gauche la choisit (sauf si un panneau de l'interface est affiché)
     public virtual void OnMouseOver() // La carte de l'objet de la main
     {
-        bool P = true;
+        bool AucunPanneauVisible = true;
         if (Belote.jeu_JoueurEnCours == 1)
         {
-            bool V1 = GameObject.Find("Panel-NewGame").GetComponent<UI_PanelNewGame>().visible;
-            bool V2 = GameObject.Find("Panel-Options").GetComponent<UI_PanelOptions>().visible;
-            bool V3 = GameObject.Find("Panel-Enregistrement").GetComponent<UI_PanelEnregistrement>().visible;
-            bool V4 = GameObject.Find("Panel-Score").GetComponent<UI_PanelScore>().visible;
+            bool NewGameVisible = GameObject.Find("Panel-NewGame").GetComponent<UI_PanelNewGame>().visible;
+            bool OptionsVisible = GameObject.Find("Panel-Options").GetComponent<UI_PanelOptions>().visible;
+            bool EnregistrementVisible = GameObject.Find("Panel-Enregistrement").GetComponent<UI_PanelEnregistrement>().visible;
+            bool ScoreVisible = GameObject.Find("Panel-Score").GetComponent<UI_PanelScore>().visible;
             // If any UI panel is open, card selection is blocked so that a click on the panel
             // cannot play a card behind it.
-            if (V1 || V2 || V3 || V4)
+            if (NewGameVisible || OptionsVisible || EnregistrementVisible || ScoreVisible)
             {
-                P = false;
+                AucunPanneauVisible = false;
             }
         }
 
-        if (Belote.jeu_JoueurEnCours == 1 && P == true)
+        if (Belote.jeu_JoueurEnCours == 1 && AucunPanneauVisible == true)
         {
             string reponse = "";
             // No highlight is shown while the card is still moving toward the table.
@@ -645,16 +645,16 @@ public class Carte3DObjet : MonoBehaviour
             // When gathering, only X and Z are chased and the card keeps its current height. The
             // distance check uses the same flattened point, so a height difference cannot keep the
             // move going.
-            Vector3 Z_DestX = new Vector3(target.x, CarteObjet.transform.position.y, target.z);
-            if (Vector3.Distance(Z_DestX, CarteObjet.transform.position) < 1.0f)
+            Vector3 DestAPlat = new Vector3(target.x, CarteObjet.transform.position.y, target.z);
+            if (Vector3.Distance(DestAPlat, CarteObjet.transform.position) < 1.0f)
             {
                 Ramasse = false;
-                CarteObjet.transform.position = Z_DestX;
+                CarteObjet.transform.position = DestAPlat;
                 return;
 
             }
            
-            CarteObjet.transform.position = Vector3.Lerp(CarteObjet.transform.position, Z_DestX, Time.deltaTime * VitesseDeplace);
+            CarteObjet.transform.position = Vector3.Lerp(CarteObjet.transform.position, DestAPlat, Time.deltaTime * VitesseDeplace);
         }
 
 

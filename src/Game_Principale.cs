@@ -237,10 +237,10 @@ public class Game_Principale : MonoBehaviour
 		}
 		// TEST 2 ********************************
 		if (tour == 2) {
-			GameObject Panel_Interface1 = GameObject.Find ("Panel-Prends2");
-			UI_PanelPrends2 PanelPrends2 = Panel_Interface1.GetComponent<UI_PanelPrends2> ();
+			GameObject Panel_Interface2 = GameObject.Find ("Panel-Prends2");
+			UI_PanelPrends2 PanelPrends2 = Panel_Interface2.GetComponent<UI_PanelPrends2> ();
 			
-			Panel_Interface1.SendMessage ("ShowPanel", CarteCoul (jeu_CarteProposee));
+			Panel_Interface2.SendMessage ("ShowPanel", CarteCoul (jeu_CarteProposee));
 			
 			// Suit codes written to jeu_CoulAtout are 1 carreau, 2 coeur, 3 pique, 4 trefle. 5
 			// marks a pass and is not stored.
@@ -280,7 +280,7 @@ public class Game_Principale : MonoBehaviour
 				jeu_CoulAtout = atout;
 				Debug.Log ("Preneur est joueur UN 2nd tour apres click dans la fenetre, Atout " + CoulStr (jeu_CoulAtout));
 			}
-			Panel_Interface1.SendMessage ("HidePanel");
+			Panel_Interface2.SendMessage ("HidePanel");
 		}
 	}
 
@@ -366,7 +366,7 @@ public class Game_Principale : MonoBehaviour
 		GameObject PanelScore = GameObject.Find ("Panel-Score");
 		// Index 0 is blank, for the case where no taker was set. Players 1 and 3 show as Nous, 2
 		// and 4 as Eux.
-		string[] donneurstr = new string[]{ "", "Nous", "Eux", "Nous", "Eux" };
+		string[] preneurstr = new string[]{ "", "Nous", "Eux", "Nous", "Eux" };
 		string PtsMene = "(+ " + jeu_MenePointsNous.ToString () + ") = " + jeu_PtsGlobalNous.ToString ();
 		string PtsMeneEux = "(+ " + jeu_MenePointsEux.ToString () + ") = " + jeu_PtsGlobalEux.ToString ();
 
@@ -376,7 +376,7 @@ public class Game_Principale : MonoBehaviour
 		PanelScore.SendMessage ("ScoreColumnAddNous", PtsMene);
 		PanelScore.SendMessage ("ScoreColumnAddEux", PtsMeneEux);
 		PanelScore.SendMessage ("ScoreTextPointsFinMeneAdd", "Mène Numéro : " + jeu_MeneNum.ToString ());
-		PanelScore.SendMessage ("ScoreTextPointsFinMeneAdd", "Preneur : " + donneurstr [jeu_Preneur]);
+		PanelScore.SendMessage ("ScoreTextPointsFinMeneAdd", "Preneur : " + preneurstr [jeu_Preneur]);
 		PanelScore.SendMessage ("ScoreTextPointsFinMeneAdd", "Atout   : " + CoulStr (jeu_CoulAtout));
 		PanelScore.SendMessage ("ScoreTextPointsFinMeneAdd", "Points réalisés :");
 		foreach (string itemnom in jeu_ResultatPartieTexte) {
@@ -410,22 +410,22 @@ public class Game_Principale : MonoBehaviour
 
 	public virtual void PositionneHauteurArriveeCarteJoueeSurTable ()
 	{
-		GameObject V201 = null;
+		GameObject Arrivee = null;
 		switch (jeu_JoueurEnCours) {
 		case 1:
-			V201 = GameObject.Find ("P1Arrivee");
+			Arrivee = GameObject.Find ("P1Arrivee");
 			break;
 		case 2:
-			V201 = GameObject.Find ("P2Arrivee");
+			Arrivee = GameObject.Find ("P2Arrivee");
 			break;
 		case 3:
-			V201 = GameObject.Find ("P3Arrivee");
+			Arrivee = GameObject.Find ("P3Arrivee");
 			break;
 		case 4:
-			V201 = GameObject.Find ("P4Arrivee");
+			Arrivee = GameObject.Find ("P4Arrivee");
 			break;
 		}
-		V201.SendMessage ("RegleHauteurpourJoueur", jeu_Coup);
+		Arrivee.SendMessage ("RegleHauteurpourJoueur", jeu_Coup);
 	}
 
 	public virtual void ReninitArriveeCarteJoueeSurTable ()
@@ -465,20 +465,20 @@ public class Game_Principale : MonoBehaviour
 			CibleDest = GameObject.Find ("P4Position");
 			break;
 		}
-		int response = 0;
+		int NumCarte = 0;
 		// Cards are first gathered at the winner's table spot. After a pause they are sent one at
 		// a time, 0.2 s apart, to the winner's seat.
 		for (int z = 0; z < 4; z++) {
 			// jeu_Plis_Encours holds the four cards of the trick at indices 0 to 3.
-			response = jeu_Plis_Encours [z];
-			GameObject CarteObjet = GameGetCarteobject (response);
+			NumCarte = jeu_Plis_Encours [z];
+			GameObject CarteObjet = GameGetCarteobject (NumCarte);
 			CarteObjet.SendMessage ("RamasseCarteSurCible", CibleArriv.transform.position);
 		}
 		yield return new WaitForSeconds (1);
 
 		for (int z = 0; z < 4; z++) {
-			response = jeu_Plis_Encours [z];
-			GameObject CarteObjet = GameGetCarteobject (response);
+			NumCarte = jeu_Plis_Encours [z];
+			GameObject CarteObjet = GameGetCarteobject (NumCarte);
 			yield return new WaitForSeconds (0.2f);
 			CarteObjet.SendMessage ("RamasseCarteSurCible", CibleDest.transform.position);
 		}
@@ -610,8 +610,8 @@ public class Game_Principale : MonoBehaviour
 		TexAnimer.transform.position = Pos_Depart.transform.position;
 		// The text stops 1 unit left and 2 units deeper than the player's table spot. The second
 		// tween, delayed 1 s, brings it back.
-		Vector3 Pos_Hophopop = new Vector3 (Pos_Fin.transform.position.x - 1, Pos_Fin.transform.position.y, Pos_Fin.transform.position.z + 2);
-		iTween.MoveTo (TexAnimer, iTween.Hash ("position", Pos_Hophopop, "easeType", "easeInOutExpo", "loopType", "none", "time", 1));
+		Vector3 Pos_Intermediaire = new Vector3 (Pos_Fin.transform.position.x - 1, Pos_Fin.transform.position.y, Pos_Fin.transform.position.z + 2);
+		iTween.MoveTo (TexAnimer, iTween.Hash ("position", Pos_Intermediaire, "easeType", "easeInOutExpo", "loopType", "none", "time", 1));
 		iTween.MoveTo (TexAnimer, iTween.Hash ("position", Pos_Depart.transform.position, "easeType", "easeInOutExpo", "loopType", "none", "time", 1, "delay", 1));
 		// 2 seconds matches the two 1-second tweens, after which all four texts are hidden.
 		Invoke ("RendinvisibleLesTextes", 2);

@@ -408,8 +408,8 @@ public static class Belote
 
     public static void CalculePointsFinauxRealises()
     {
-        int jeu_NouspointsReels=0;
-        int jeu_EuxpointsReels=0;
+        int NouspointsReels=0;
+        int EuxpointsReels=0;
 
         int bordureEux =0;
         int dedansEux =0;
@@ -423,7 +423,7 @@ public static class Belote
         int ValeurBonusEux =0;
         int ValeurBonus =0;
 
-        int NouspointsReels =0;
+        int EcartContrat =0;
 
         // Contract threshold for the taking team. It rises to 91 when either team declared belote,
         // and the declaring team's 20 counts toward reaching it. Taking with belote and 75 card
@@ -458,7 +458,7 @@ public static class Belote
                 // when the taker took no trick. The defenders then score 252.
                 if(jeu_PlisRealisesNous==0)  //GROS CAPOT
                 {
-                    jeu_EuxpointsReels = 252;
+                    EuxpointsReels = 252;
                 }
 
                 dedansNous ++;
@@ -471,13 +471,13 @@ public static class Belote
             // because of the >= 1 test.
             if(jeu_PlisRealisesNous>=1 && jeu_MenePointsNous+ValeurBonus<= (ValeurContrat-1)) //Equipe Nous est dedans!
             {
-                NouspointsReels = ValeurContrat - (jeu_MenePointsNous + ValeurBonus);
+                EcartContrat = ValeurContrat - (jeu_MenePointsNous + ValeurBonus);
 
-                jeu_EuxpointsReels= 162;
+                EuxpointsReels= 162;
                 dedansNous++;
                 Monte = true;
 
-                jeu_ResultatPartieTexte.Add( "Nous sommes dedans de: "+NouspointsReels.ToString()+" points\n");
+                jeu_ResultatPartieTexte.Add( "Nous sommes dedans de: "+EcartContrat.ToString()+" points\n");
             }
 
             // Litige: the taker lands exactly on the contract. The defenders score 81, and another
@@ -485,7 +485,7 @@ public static class Belote
             // until a later deal sets Desccendu or Monte.
             if( jeu_MenePointsNous + ValeurBonus == ValeurContrat) //LITIGE !!!!!!!!!!!
             {   
-                jeu_EuxpointsReels =81;
+                EuxpointsReels =81;
 
                 jeu_PtsEnLitige =jeu_PtsEnLitige + 81; // Point en litige!!!!
 
@@ -497,16 +497,16 @@ public static class Belote
             // capot test below.
             if(jeu_MenePointsNous + ValeurBonus > ValeurContrat && jeu_MenePointsNous<=161) // L'Equipe preneur " Nous " a remonté les bretelles aux VILAINS!!!
             {
-                jeu_NouspointsReels = jeu_MenePointsNous;
-                jeu_EuxpointsReels =jeu_MenePointsEux;
+                NouspointsReels = jeu_MenePointsNous;
+                EuxpointsReels =jeu_MenePointsEux;
 
-                NouspointsReels = jeu_MenePointsNous+ValeurBonus-ValeurContrat;
+                EcartContrat = jeu_MenePointsNous+ValeurBonus-ValeurContrat;
 
                 bordureNous ++;
                 passeNous ++;
                 Desccendu = true;
 
-                jeu_ResultatPartieTexte.Add("Nous sommes passés de: "+NouspointsReels.ToString()+" points\n");
+                jeu_ResultatPartieTexte.Add("Nous sommes passés de: "+EcartContrat.ToString()+" points\n");
 
             }
             // 162 means every card point plus dix de der. It is a capot worth 252 only if the
@@ -515,14 +515,14 @@ public static class Belote
             {
                 if(jeu_PlisRealisesEux==0) //Capot Preneur "NOUS" a fait Capot
                 {
-                    jeu_NouspointsReels=252;
+                    NouspointsReels=252;
                     capotNous ++;
 
                     jeu_ResultatPartieTexte.Add("Nous avonc fait Capot\n");
                 }
                 else                                        //PRESQUE CAPOT FAIT PAR PRENEUR "NOUS"
                 {
-                    jeu_NouspointsReels=162;
+                    NouspointsReels=162;
                     bordureNous ++;
                     passeNous ++;
                     Desccendu = true;
@@ -538,7 +538,7 @@ public static class Belote
             if(jeu_MenePointsEux==0)
             {
                 if(jeu_PlisRealisesEux==0) //CAPOT!!!!!!!!
-                    jeu_NouspointsReels = 252;
+                    NouspointsReels = 252;
 
                 dedansEux ++;
 
@@ -547,47 +547,47 @@ public static class Belote
 
             if(jeu_PlisRealisesEux>=1 && jeu_MenePointsEux + ValeurBonusEux <= (ValeurContrat-1)) //Equipe Eux est dedans!
             {
-                NouspointsReels = ValeurContrat - (jeu_MenePointsEux+ValeurBonusEux);
+                EcartContrat = ValeurContrat - (jeu_MenePointsEux+ValeurBonusEux);
 
-                jeu_NouspointsReels = 162;
+                NouspointsReels = 162;
 
                 dedansEux ++;
                 Desccendu = true;
 
-                jeu_ResultatPartieTexte.Add("Adversaires sont dedans de: "+NouspointsReels.ToString()+" points\n");
+                jeu_ResultatPartieTexte.Add("Adversaires sont dedans de: "+EcartContrat.ToString()+" points\n");
             }
 
             if(jeu_MenePointsEux + ValeurBonusEux == ValeurContrat) //LITIGE !!!!!!!!!!!
             {   
-                jeu_NouspointsReels =81;
+                NouspointsReels =81;
                 jeu_PtsEnLitige =jeu_PtsEnLitige + 81; // Point en litige!!!!
                 jeu_ResultatPartieTexte.Add("Adversaires sont en litige\n");
             }
 
             if(jeu_MenePointsEux + ValeurBonusEux > ValeurContrat && jeu_MenePointsEux<=161) // L'Equipe preneur " Eux " a remonté les bretelles aux VILAINS!!!
             {
-                jeu_EuxpointsReels = jeu_MenePointsEux;
-                jeu_NouspointsReels =jeu_MenePointsNous;
+                EuxpointsReels = jeu_MenePointsEux;
+                NouspointsReels =jeu_MenePointsNous;
 
-                NouspointsReels = jeu_MenePointsEux+ValeurBonusEux-ValeurContrat;
+                EcartContrat = jeu_MenePointsEux+ValeurBonusEux-ValeurContrat;
 
                 bordureEux ++;
                 passeEux++;
                 Monte = true;
 
-                jeu_ResultatPartieTexte.Add("Adversaires sont passés de: "+NouspointsReels.ToString()+" points\n");
+                jeu_ResultatPartieTexte.Add("Adversaires sont passés de: "+EcartContrat.ToString()+" points\n");
             }
             if(jeu_MenePointsEux==162)
             {
                 if(jeu_PlisRealisesNous==0) //CAPOT par , le Preneur EUX a fait Capot
                 {
-                    jeu_EuxpointsReels = 252;
+                    EuxpointsReels = 252;
                     capotEux ++;
                     jeu_ResultatPartieTexte.Add("Adversaires nous ont mis Capot\n");
                 }
                 else                        //PRESQUE CAPOT - NOUS le preneur EUX BORDURE !
                 {
-                    jeu_EuxpointsReels = 162;
+                    EuxpointsReels = 162;
                     bordureEux ++;
                     passeEux++;
 
@@ -613,13 +613,13 @@ public static class Belote
         {
             if(Desccendu)
             {
-                jeu_NouspointsReels = jeu_NouspointsReels+jeu_PtsEnLitige;
+                NouspointsReels = NouspointsReels+jeu_PtsEnLitige;
                 jeu_PtsEnLitige = 0;
                 jeu_ResultatPartieTexte.Add("Litige versé à Nous\n");
             }
             if(Monte)
             {
-                jeu_EuxpointsReels =jeu_EuxpointsReels+jeu_PtsEnLitige;
+                EuxpointsReels =EuxpointsReels+jeu_PtsEnLitige;
                 jeu_PtsEnLitige =0;
                 jeu_ResultatPartieTexte.Add("Litige versé à Eux\n");
             }
@@ -628,24 +628,24 @@ public static class Belote
         // Belote is added to the real score here, on top of counting toward the contract above.
         if (jeu_BeloteAnnonceeParJoueurNum == 1 || jeu_BeloteAnnonceeParJoueurNum == 3)
         {
-            jeu_NouspointsReels = jeu_NouspointsReels + jeu_AnnoncesValeur_Belote;
+            NouspointsReels = NouspointsReels + jeu_AnnoncesValeur_Belote;
             jeu_ResultatPartieTexte.Add("Belote pour Nous +20\n");
         }
           
         if (jeu_BeloteAnnonceeParJoueurNum == 2 || jeu_BeloteAnnonceeParJoueurNum == 4)
         {
-            jeu_EuxpointsReels = jeu_EuxpointsReels + jeu_AnnoncesValeur_Belote;
+            EuxpointsReels = EuxpointsReels + jeu_AnnoncesValeur_Belote;
             jeu_ResultatPartieTexte.Add("Belote pour Eux +20\n");
         }
             
 
 
         /////////////////////////On affecte les points ///////////////////////
-        jeu_MenePointsEux = jeu_EuxpointsReels;
-        jeu_MenePointsNous = jeu_NouspointsReels;
+        jeu_MenePointsEux = EuxpointsReels;
+        jeu_MenePointsNous = NouspointsReels;
 
-        jeu_PtsGlobalNous +=jeu_NouspointsReels;
-        jeu_PtsGlobalEux +=jeu_EuxpointsReels;        
+        jeu_PtsGlobalNous +=NouspointsReels;
+        jeu_PtsGlobalEux +=EuxpointsReels;        
     }
 
     /// <summary>
@@ -769,10 +769,10 @@ public static class Belote
 
     public static bool JoueCarteRoiOuDameBelote(int C)
     {
-        bool bWow= false;
-        if((CarteVal(C) ==6)  && (CarteCoul(C) == jeu_CoulAtout) ){bWow = true;}
-        if((CarteVal(C) ==7)  && (CarteCoul(C) == jeu_CoulAtout) ){bWow = true;}
-        return bWow;
+        bool bRoiOuDameAtout= false;
+        if((CarteVal(C) ==6)  && (CarteCoul(C) == jeu_CoulAtout) ){bRoiOuDameAtout = true;}
+        if((CarteVal(C) ==7)  && (CarteCoul(C) == jeu_CoulAtout) ){bRoiOuDameAtout = true;}
+        return bRoiOuDameAtout;
     }
 
     
@@ -1408,7 +1408,7 @@ public static class Belote
     /// </summary>
     public static string Testjoueur(int Joueur, int CarteIndex) //Vérife si le joueur peux jouer 
     {
-        var tta = RenvoieTableauMain(Joueur);
+        var MainJoueur = RenvoieTableauMain(Joueur);
 
         if (jeu_Coup == 1)
         {
@@ -1425,7 +1425,7 @@ public static class Belote
         bool Avecfournirintraitable = false;
         string st = "";
         {
-            int CarteChoisieparJoueur = tta[CarteIndex];
+            int CarteChoisieparJoueur = MainJoueur[CarteIndex];
             int IdCarteDemandee = jeu_Carte_PremierePosee;
 
             int CouleurChoisie = Belote.CarteCoul(CarteChoisieparJoueur); //Couleur de la carte choisie
@@ -1735,7 +1735,7 @@ public static class Belote
     /// </summary>
     public static int EvaluePriseAvecAtout(int Joueur, int CoulAtout)
     {
-        int carteScore;
+        int carte;
 
 
         ///en cas de belote On ajoute... cela ne changera rien au calcul de la prise cat cest le même atout ! 
@@ -1750,43 +1750,43 @@ public static class Belote
 
         //////////PRISE///////
         int total = 0;
-        string XB = "";
+        string st = "";
         var tab = Belote.RenvoieTableauMain(Joueur);
         List <int> maintemps = new List<int>();
 
-        XB = XB + "Debut Evaluation du jeu du joueur : " + Joueur + " à l''atout " + Belote.CoulStr(CoulAtout) + "\n";
+        st = st + "Debut Evaluation du jeu du joueur : " + Joueur + " à l''atout " + Belote.CoulStr(CoulAtout) + "\n";
         
         for (int i =0; i<tab.Count; i++)
         {
-            carteScore = tab[i];
-            maintemps.Add(carteScore);// On stocke uniquement pour calcul nombre d'atouts
-            total = total  + CarteNotePourPrise(carteScore, CoulAtout);
-            XB = XB + "Compte " + CarteStr(carteScore) + " :--> "+ total+" \n";
+            carte = tab[i];
+            maintemps.Add(carte);// On stocke uniquement pour calcul nombre d'atouts
+            total = total  + CarteNotePourPrise(carte, CoulAtout);
+            st = st + "Compte " + CarteStr(carte) + " :--> "+ total+" \n";
         }
 
         maintemps.Add(jeu_CarteProposee);//On compte l'atout dans la calcul
         total = total + CarteNotePourPrise(jeu_CarteProposee, CoulAtout);
-        XB = XB + "Compte carte proposee " + CarteStr(jeu_CarteProposee) + " :--> "+total+" \n";
-        XB = XB + "Evaluation de base avec atout "+CoulStr(CoulAtout)+ ": " + total + " \n";
+        st = st + "Compte carte proposee " + CarteStr(jeu_CarteProposee) + " :--> "+total+" \n";
+        st = st + "Evaluation de base avec atout "+CoulStr(CoulAtout)+ ": " + total + " \n";
 
         // Extra for the player receiving the deal.
         if (Joueur == Belote.jeu_JoueurRecevantLaDonne)
         {
             total = total + BonusPissee;
-            XB = XB + "Bonus Sous pissée \n";
+            st = st + "Bonus Sous pissée \n";
         }
 
         if (BeloteDansjeu(maintemps, CoulAtout) == true)
         {
             total = total + BonusBelote;
-            XB = XB + "Bonus Belote \n";
+            st = st + "Bonus Belote \n";
         }
         int compteAtout = 0;
         foreach (var item in maintemps)
         {
-            carteScore = item;
+            carte = item;
 
-            if (Belote.CarteCoul(carteScore) == CoulAtout)
+            if (Belote.CarteCoul(carte) == CoulAtout)
             {
                 compteAtout = compteAtout + 1;
             }
@@ -1796,40 +1796,40 @@ public static class Belote
         if (compteAtout == 4)
         {
             total = total + BonusFourAtouts;
-            XB = XB + "Bonus 4 atouts \n";
+            st = st + "Bonus 4 atouts \n";
         }
 
         if (compteAtout == 5)
         {
             total = total + BonusCinqAtouts;
-            XB = XB + "Bonus 5 atouts \n";
+            st = st + "Bonus 5 atouts \n";
         }
 
-        compteAtout=0;
+        int compteAs = 0;
         foreach (var item in maintemps)
         {
-            carteScore = item;
+            carte = item;
 
             // Aces are worth 11 in both point tables, so this counts aces of every suit whatever
             // jeu_CoulAtout holds.
-            if (Belote.CartePts(carteScore) == 11)
+            if (Belote.CartePts(carte) == 11)
             {
-                compteAtout = compteAtout + 1;
+                compteAs = compteAs + 1;
             }
         }
 
-        if (compteAtout == 2)
+        if (compteAs == 2)
         {
             total = total + BonusDeuxAs;
-            XB = XB + "Bonus 2 as \n";
+            st = st + "Bonus 2 as \n";
         }
 
-        if (compteAtout ==3)
+        if (compteAs ==3)
         {
             total = total + BonusTroisAs;
-            XB = XB + "Bonus 3 as \n";
+            st = st + "Bonus 3 as \n";
         }
-        UnityEngine.Debug.Log("Evaluation complémentaire : \n"+XB);
+        UnityEngine.Debug.Log("Evaluation complémentaire : \n"+st);
 
         return total;
     }

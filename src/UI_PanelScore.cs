@@ -42,8 +42,8 @@ public class UI_PanelScore : MonoBehaviour
     {
         // The first line added after a clear begins with a newline, since saut is prepended to the
         // old text.
-        var sys = TexteScoreFinMene.GetComponent<Text>();
-        sys.text = sys.text + saut + t;
+        var texte = TexteScoreFinMene.GetComponent<Text>();
+        texte.text = texte.text + saut + t;
     }
 
     // Cette sous-pprogramme efface toutes les lignes (et les has highlight bien sûr) de la score du panel scrore

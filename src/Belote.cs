@@ -48,7 +48,7 @@ public static class Belote
     /// <summary>
     /// Slot i holds player i + 1's card in the current trick; 0 means not played yet.
     /// </summary>
-    public static int[] jeu_Plis_Encours = new int[4]; //Nombre d'atouts Encours
+    public static int[] jeu_Plis_Encours = new int[4];
     public static List<int> jeu_Cartes_Ramassees_Eux = new List<int>(); //Cartes Ramassees par EUX
     public static List<int> jeu_Cartes_Ramassees_Nous = new List<int>(); //Cartes Ramassees par NOUS
     public static int jeu_PointsPourGagnerPartie = 1000;

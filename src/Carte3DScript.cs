@@ -583,7 +583,7 @@ public class Carte3DObjet : MonoBehaviour
 
     }// end DeplaceCarteSurCible()
     //
-    // Ramasse la carte du pli pour la répartir dans le mainstake (mesa) d'un joueur.
+    // Ramasse la carte du pli pour la répartir dans les plis d'un joueur.
     public virtual void RamasseCarteSurCible(Vector3 pos)
     {
         target = pos;

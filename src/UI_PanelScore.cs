@@ -35,8 +35,8 @@ public class UI_PanelScore : MonoBehaviour
         visible = false;
     }
 
-    // Cette sous-pprogramme ajoute une ligne dans le Texte du score de la fin de la mene --> Texte qui se trouve dans le Panel Score
-    // Il sert a afficher sur un score a la fin d'une mene d'une partie comme par exemple les Points earnis a l'annonce ou pour les plis
+    // Ce sous-programme ajoute une ligne dans le Texte du score de la fin de la mene --> Texte qui se trouve dans le Panel Score
+    // Il sert a afficher sur un score a la fin d'une mene d'une partie comme par exemple les Points gagnés a l'annonce ou pour les plis
 
     public virtual void ScoreTextPointsFinMeneAdd(string t)
     {
@@ -46,16 +46,16 @@ public class UI_PanelScore : MonoBehaviour
         texte.text = texte.text + saut + t;
     }
 
-    // Cette sous-pprogramme efface toutes les lignes (et les has highlight bien sûr) de la score du panel scrore
-    // Il sert par exemple a effacer le texte des points earnis a l'annonce ou pour les plis et recommencer a 0
+    // Ce sous-programme efface toutes les lignes du score de la fin de la mene du panel score
+    // Il sert par exemple a effacer le texte des points gagnés a l'annonce ou pour les plis et recommencer a 0
 
     public virtual void ScoreTextPointsFinMeneClear()
     {
         TexteScoreFinMene.GetComponent<Text>().text = "";
     }
 
-    // Cette  sous-procedure permet d'ajouter en bas du scrore une line q l'aquipe eux
-    // Il sert a afficher sur le score les points de l'aquipe eux a la fin d'une mene
+    // Cette sous-procedure permet d'ajouter en bas du score une ligne a l'equipe eux
+    // Il sert a afficher sur le score les points de l'equipe eux a la fin d'une mene
 
     public virtual void ScoreColumnAddEux(string texteEux)
     {
@@ -72,8 +72,8 @@ public class UI_PanelScore : MonoBehaviour
         ScoreScrollRectEux.verticalNormalizedPosition = 0f;
     }
 
-    // Cette  sous-procedure permet d'ajouter en bas du scrore une line q l'aquipe nous
-    // Il sert a afficher sur le score les points de l'aquipe nous (Nord-Sud) a la fin d'une mene.
+    // Cette sous-procedure permet d'ajouter en bas du score une ligne a l'equipe nous
+    // Il sert a afficher sur le score les points de l'equipe nous (Nord-Sud) a la fin d'une mene.
 
     public virtual void ScoreColumnAddNous(string texteNous)
     {

@@ -431,7 +431,7 @@ public static class Belote
         int ValeurContrat =81;   //Prise a 81
 
 
-        bool Desccendu = false;
+        bool Descendu = false;
         bool Monte = false;
         int[] belote_PourNous = {1,3};
         int[] belote_PourEux = {2,4};
@@ -482,7 +482,7 @@ public static class Belote
 
             // Litige: the taker lands exactly on the contract. The defenders score 81, and another
             // 81 is held in jeu_PtsEnLitige. That amount keeps growing over consecutive litiges
-            // until a later deal sets Desccendu or Monte.
+            // until a later deal sets Descendu or Monte.
             if( jeu_MenePointsNous + ValeurBonus == ValeurContrat) //LITIGE !!!!!!!!!!!
             {   
                 EuxpointsReels =81;
@@ -504,7 +504,7 @@ public static class Belote
 
                 bordureNous ++;
                 passeNous ++;
-                Desccendu = true;
+                Descendu = true;
 
                 jeu_ResultatPartieTexte.Add("Nous sommes passés de: "+EcartContrat.ToString()+" points\n");
 
@@ -525,7 +525,7 @@ public static class Belote
                     NouspointsReels=162;
                     bordureNous ++;
                     passeNous ++;
-                    Desccendu = true;
+                    Descendu = true;
 
                     jeu_ResultatPartieTexte.Add("Presque capot, un plis pour eux\n");
                 }
@@ -552,7 +552,7 @@ public static class Belote
                 NouspointsReels = 162;
 
                 dedansEux ++;
-                Desccendu = true;
+                Descendu = true;
 
                 jeu_ResultatPartieTexte.Add("Adversaires sont dedans de: "+EcartContrat.ToString()+" points\n");
             }
@@ -606,12 +606,12 @@ public static class Belote
         // since an empty list throws here.
         jeu_ResultatPartieTexteResumeCourt = jeu_ResultatPartieTexte[jeu_ResultatPartieTexte.Count-1];
 
-        // Held litige goes to the team that gained this deal. Desccendu is set when Nous passed or
+        // Held litige goes to the team that gained this deal. Descendu is set when Nous passed or
         // Eux fell dedans, and Monte in the opposite cases. A new litige sets neither flag, so its
         // 81 stays held for a later deal.
         if(jeu_PtsEnLitige>0)
         {
-            if(Desccendu)
+            if(Descendu)
             {
                 NouspointsReels = NouspointsReels+jeu_PtsEnLitige;
                 jeu_PtsEnLitige = 0;
@@ -721,7 +721,7 @@ public static class Belote
     public static int ChoisiSiPrendsOld(int Joueur, int Tour)
     {
         jeu_CoulAtout = 0;
-        int jeu_CouleurChoisieParJoueur = CarteCoul(jeu_CarteProposee); // Couleur random choisie pour le tour 2
+        int CouleurChoisieParJoueur = CarteCoul(jeu_CarteProposee); // Couleur random choisie pour le tour 2
 
         int random = UnityEngine.Random.Range(1, 100);
         if (random > 50)
@@ -734,11 +734,11 @@ public static class Belote
             }
             if (Tour == 2)
             {
-                while (jeu_CouleurChoisieParJoueur == CarteCoul(jeu_CarteProposee))
+                while (CouleurChoisieParJoueur == CarteCoul(jeu_CarteProposee))
                 {
-                    jeu_CouleurChoisieParJoueur = UnityEngine.Random.Range(1, 5);
+                    CouleurChoisieParJoueur = UnityEngine.Random.Range(1, 5);
                 }
-                jeu_CoulAtout = jeu_CouleurChoisieParJoueur;  //Second Round of trump
+                jeu_CoulAtout = CouleurChoisieParJoueur;  //Second Round of trump
 
             }
 
@@ -1619,7 +1619,7 @@ public static class Belote
 
         for (i = 1; i < 5; i++)
         {
-            int cul = colors[i - 1];
+            int coul = colors[i - 1];
 
 
             // Ranks go up to 18, so 20 passes cover them all.
@@ -1629,7 +1629,7 @@ public static class Belote
                 {
                     int valeurdecarte = Joueur_Main1[numin];
 
-                    if (valeurdecarte > 0 && valeurdecarte < 33 && CarteCoul(valeurdecarte) == cul)
+                    if (valeurdecarte > 0 && valeurdecarte < 33 && CarteCoul(valeurdecarte) == coul)
                     {
                         if (CarteRang(valeurdecarte) == prio)
                         {

@@ -67,10 +67,10 @@ public class Carte3DfaceScript : MonoBehaviour
         rend = GetComponent<Renderer>();
 
         // Position du rectangle de la face dans l'image des 32 cartes
-        Vector2 V2 = new Vector2(0.146f, 0.102f + Offy1) + new Vector2(0.0711f * flipX, (0.18f + Offy2) * flipY);
+        Vector2 OffsetFace = new Vector2(0.146f, 0.102f + Offy1) + new Vector2(0.0711f * flipX, (0.18f + Offy2) * flipY);
         // 0,0711 et 0,18 sont fonctions de la disposition des cartes dans l'image.
 
-        rend.material.SetTextureOffset("_MainTex",V2);
+        rend.material.SetTextureOffset("_MainTex",OffsetFace);
         
     }// end  ModifieFace()
 

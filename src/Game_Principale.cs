@@ -127,7 +127,8 @@ public class Game_Principale : MonoBehaviour
 	public virtual IEnumerator GamejeuEncours ()
 	{
 
-		// The Belote class, imported with using static, supplies the helpers used here, such as CarteStr and JoueCarte.
+		// The Belote class, imported with using static, supplies the helpers used here, such as
+		// CarteStr and JoueCarte.
 		Debug.Log (CarteStr (1) + "  " + CarteRang (1) + "    " + CarteStr (2) + "  " + CarteRang (2));
 		jeu_Coup = 0;
 		jeu_TourNum = jeu_TourNum + 1;

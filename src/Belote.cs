@@ -18,7 +18,7 @@ public static class Belote
 
 
 
-    //Define the cards 1 -8 All 2 - 9 , 3 = 10 , 4 = valet , 5= dame 6 = roi 7 = as
+    //Define the cards 1 = 7, 2 = 8, 3 = 9, 4 = 10, 5 = valet, 6 = dame, 7 = roi, 8 = as
 
     public static int[] jeu_Pile = new int[33];     //Game pile
 
@@ -27,11 +27,11 @@ public static class Belote
     public static int jeu_JoueurRecevantLaDonne;
     public static int jeu_Preneur;
 
-    public static int jeu_TourNum; // defini si nous sommes au tour 1 au tour 2 (possibilite de choisir l'atout
-    public static int jeu_MeneNum;  //Combien de plis joues ! 1 = pli, 2= deuxieme pli
+    public static int jeu_TourNum; // numéro du pli en cours dans la donne, de 1 à 8
+    public static int jeu_MeneNum;  //numéro de la donne (mène) en cours dans la partie
 
-    public static int jeu_MenePointsNous=0; // Number of points for the player ( a Pli)
-    public static int jeu_MenePointsEux =0; // Number of Point for the counterpart( a Pli)
+    public static int jeu_MenePointsNous=0; // Number of points for the player (this deal)
+    public static int jeu_MenePointsEux =0; // Number of Point for the counterpart (this deal)
     public static int jeu_PlisRealisesNous = 0;//nombre de cartes prises par les nous
     public static int jeu_PlisRealisesEux = 0;//nombre de cartes prises par les Eux
 
@@ -40,7 +40,7 @@ public static class Belote
     public static int jeu_PtsEnLitige=0; // If the preneur is 'dedans' points inn litige go to the other side (+ or - 81 points)
 
     public static int jeu_Coup; // Number of the Turn within a pli;
-    public static int jeu_CoulAtout; // The color of the trump The chosen Color for this pli
+    public static int jeu_CoulAtout; // The trump suit chosen for this deal
     public static int jeu_CarteProposee; //The Suggested trump  
     public static int jeu_Carte_PremierePosee; //The first card played at the beginning of the coup
 
@@ -893,7 +893,7 @@ public static class Belote
     /// holds player i + 1's card, and an empty slot (0) never becomes master. Returns 0 when no
     /// slot holds a card. Needs jeu_Carte_PremierePosee and jeu_CoulAtout set for this trick.
     /// </summary>
-    public static int JoueurMaitrePlis() //Renvoie le Joueur ayant jeu_Le plus fort Atout
+    public static int JoueurMaitrePlis() //Renvoie le Joueur maitre du pli
     {
         int i = 0;
         int Num = 0;

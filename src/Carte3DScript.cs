@@ -192,15 +192,15 @@ public class Carte3DObjet : MonoBehaviour
 
     public int positionDansLaPile = 0;
     //
-    // Set la valeur de la carte en passant par la carte 3D (cette fonction n'est plus utilisée)
-    public virtual void SetValeurcarte(int numJoueur)
+    // Set la valeur de la carte en passant par la carte 3D
+    public virtual void SetValeurcarte(int numCarte)
     {
-        value = numJoueur;
+        value = numCarte;
 
     }// end SetValeurCarte()
     //
-    // Renvoi la valeur de la carte passée en classe principale Belote, c'est la carte obtenue par le 
-    // Random.(normalement c'est l'argument numJoueur envoyé par l'appelant)
+    // Renvoi la valeur de la carte passée en classe principale Belote, c'est l'argument numCarte
+    // reçu par SetValeurcarte
     public virtual int RenvoieValeurCarte()
     {
         return value;

@@ -411,15 +411,6 @@ public static class Belote
         int NouspointsReels=0;
         int EuxpointsReels=0;
 
-        int bordureEux =0;
-        int dedansEux =0;
-        int passeNous =0;
-        int bordureNous =0;
-        int dedansNous =0;
-        int passeEux =0;
-        int capotNous =0;
-        int capotEux =0;
-
         int ValeurBonusEux =0;
         int ValeurBonus =0;
 
@@ -461,8 +452,6 @@ public static class Belote
                     EuxpointsReels = 252;
                 }
 
-                dedansNous ++;
-
                 jeu_ResultatPartieTexte.Add("Capot preneur\n");
             }
 
@@ -474,7 +463,6 @@ public static class Belote
                 EcartContrat = ValeurContrat - (jeu_MenePointsNous + ValeurBonus);
 
                 EuxpointsReels= 162;
-                dedansNous++;
                 Monte = true;
 
                 jeu_ResultatPartieTexte.Add( "Nous sommes dedans de: "+EcartContrat.ToString()+" points\n");
@@ -502,8 +490,6 @@ public static class Belote
 
                 EcartContrat = jeu_MenePointsNous+ValeurBonus-ValeurContrat;
 
-                bordureNous ++;
-                passeNous ++;
                 Descendu = true;
 
                 jeu_ResultatPartieTexte.Add("Nous sommes passés de: "+EcartContrat.ToString()+" points\n");
@@ -516,15 +502,12 @@ public static class Belote
                 if(jeu_PlisRealisesEux==0) //Capot Preneur "NOUS" a fait Capot
                 {
                     NouspointsReels=252;
-                    capotNous ++;
 
                     jeu_ResultatPartieTexte.Add("Nous avonc fait Capot\n");
                 }
                 else                                        //PRESQUE CAPOT FAIT PAR PRENEUR "NOUS"
                 {
                     NouspointsReels=162;
-                    bordureNous ++;
-                    passeNous ++;
                     Descendu = true;
 
                     jeu_ResultatPartieTexte.Add("Presque capot, un plis pour eux\n");
@@ -540,8 +523,6 @@ public static class Belote
                 if(jeu_PlisRealisesEux==0) //CAPOT!!!!!!!!
                     NouspointsReels = 252;
 
-                dedansEux ++;
-
                 jeu_ResultatPartieTexte.Add("Capot preneur\n");
             }
 
@@ -551,7 +532,6 @@ public static class Belote
 
                 NouspointsReels = 162;
 
-                dedansEux ++;
                 Descendu = true;
 
                 jeu_ResultatPartieTexte.Add("Adversaires sont dedans de: "+EcartContrat.ToString()+" points\n");
@@ -571,8 +551,6 @@ public static class Belote
 
                 EcartContrat = jeu_MenePointsEux+ValeurBonusEux-ValeurContrat;
 
-                bordureEux ++;
-                passeEux++;
                 Monte = true;
 
                 jeu_ResultatPartieTexte.Add("Adversaires sont passés de: "+EcartContrat.ToString()+" points\n");
@@ -582,14 +560,11 @@ public static class Belote
                 if(jeu_PlisRealisesNous==0) //CAPOT par , le Preneur EUX a fait Capot
                 {
                     EuxpointsReels = 252;
-                    capotEux ++;
                     jeu_ResultatPartieTexte.Add("Adversaires nous ont mis Capot\n");
                 }
                 else                        //PRESQUE CAPOT - NOUS le preneur EUX BORDURE !
                 {
                     EuxpointsReels = 162;
-                    bordureEux ++;
-                    passeEux++;
 
 
 
@@ -991,16 +966,8 @@ public static class Belote
         int Carte = CarteMaitrePlis();
         int CoulDeCarte = CarteCoul(jeu_Carte_PremierePosee);
 
-        bool cestbon = false;
-
 
         if (CarteCoul(Carte) == jeu_CoulAtout && jeu_CoulAtout != CoulDeCarte) // si couleur demandee atout ... c'est noarmal on a deja coupe
-        {
-            cestbon = true;
-        }
-
-        
-        if (cestbon == true)
         {
             joueurmaitre = Joueurnum;
         }
@@ -1206,8 +1173,7 @@ public static class Belote
                 int num = main[i];
                 if (Belote.Carte_Maitre(num) && Belote.CarteCoul(num) == coul && Belote.CartePts(num) == j) // LORSQUE LA GARDE SE SCINDE
                 {
-                    carterenvoyee = num;
-                    return carterenvoyee;
+                    return num;
                 }
             }
         }
@@ -1326,14 +1292,12 @@ public static class Belote
     /// </summary>
     public static bool PeutMonter(int JNum, int CarteDem) //retourne true si le joueur JNum peux monter sur la carte dem (carte demamndee)
     {
-        int Num;
         if (JNum > 0 && JNum < 5 && CarteDem > 0 && CarteDem < 33)
         {
             //I-on cherche a monter a l'atout le plus fort
             foreach (var item in RenvoieTableauMain(JNum))
             {
-                Num = item;
-                if (CarteCoul(Num) == CarteCoul(CarteDem) && CarteRang(Num) > CarteRang(CarteDem)) { return true; } //true = peut monter
+                if (CarteCoul(item) == CarteCoul(CarteDem) && CarteRang(item) > CarteRang(CarteDem)) { return true; } //true = peut monter
             }
         }
         else
@@ -1784,9 +1748,7 @@ public static class Belote
         int compteAtout = 0;
         foreach (var item in maintemps)
         {
-            carte = item;
-
-            if (Belote.CarteCoul(carte) == CoulAtout)
+            if (Belote.CarteCoul(item) == CoulAtout)
             {
                 compteAtout = compteAtout + 1;
             }
@@ -1808,11 +1770,9 @@ public static class Belote
         int compteAs = 0;
         foreach (var item in maintemps)
         {
-            carte = item;
-
             // Aces are worth 11 in both point tables, so this counts aces of every suit whatever
             // jeu_CoulAtout holds.
-            if (Belote.CartePts(carte) == 11)
+            if (Belote.CartePts(item) == 11)
             {
                 compteAs = compteAs + 1;
             }

@@ -237,7 +237,7 @@ public class Carte3DObjet : MonoBehaviour
     {
 
         // Chevalet de la main du joueur 1
-        int NombreDeCarteDansLeChevalet = (Belote.Joueur_Main1.Count);
+        int NombreDeCarteDansLeChevalet = Belote.Joueur_Main1.Count;
         GameObject chevalet = GameObject.Find("Chevalet");
         GameObject CarteTMPObjet = gameObject.transform.parent.gameObject;
         //
@@ -521,11 +521,6 @@ public class Carte3DObjet : MonoBehaviour
                     Game_Principale.CarteClickee = CarteObjet;
                 }
                 StartCoroutine(GameScript_.GameAfficheMessagePeutOuPasJouer(reponse));
-            }
-
-            if (Input.GetMouseButtonUp(1))
-            {
-                bool buttonHold2 = Input.GetMouseButtonUp(2);
             }
 
 

@@ -77,8 +77,8 @@ public class Game_Principale : MonoBehaviour
 		Melange ();
 		// jeu_Speed scales every WaitForSeconds and every iTween animation in the game.
 		Time.timeScale = jeu_Speed;
-		GameObject Panel_Interface = GameObject.Find ("Panel-Score");
-		Panel_Interface.SendMessage ("ScoreColumnClear");
+		GameObject PanelScore = GameObject.Find ("Panel-Score");
+		PanelScore.SendMessage ("ScoreColumnClear");
 		Gm.SetGameState (ClassGameState.PhaseType.Phase_NouvelleMene);
 	}
 
@@ -295,8 +295,8 @@ public class Game_Principale : MonoBehaviour
 		}
 		CalculePointsFinauxRealises ();
 		Debug.Log ("Score final nous : " + jeu_PtsGlobalNous.ToString () + " eux : " + jeu_PtsGlobalEux.ToString ());
-		GameObject Panel_Interface = GameObject.Find ("Panel-Score");
-		Panel_Interface.SendMessage ("ScoreTextPointsFinMeneClear");
+		GameObject PanelScore = GameObject.Find ("Panel-Score");
+		PanelScore.SendMessage ("ScoreTextPointsFinMeneClear");
 		Fini = GameVerifieSiFinDePartie ();
 		StartCoroutine (GameAfficheScores ());
 		// Cleared only after GameAfficheScores has built its strings, because that coroutine reads

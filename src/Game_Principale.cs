@@ -210,7 +210,7 @@ public class Game_Principale : MonoBehaviour
 	public virtual IEnumerator GameProposePriseJoueur1 (int tour)
 	{
 		bool sortie = false;
-		// TEST 1 ***********************
+		// Tour 1
 		if (tour == 1) {
 			GameObject Panel_Interface1 = GameObject.Find ("Panel-Prends1");
 			UI_PanelPrends1 PanelPrends1 = Panel_Interface1.GetComponent<UI_PanelPrends1> ();
@@ -236,7 +236,7 @@ public class Game_Principale : MonoBehaviour
 			}
 			Panel_Interface1.SendMessage ("HidePanel");
 		}
-		// TEST 2 ********************************
+		// Tour 2
 		if (tour == 2) {
 			GameObject Panel_Interface2 = GameObject.Find ("Panel-Prends2");
 			UI_PanelPrends2 PanelPrends2 = Panel_Interface2.GetComponent<UI_PanelPrends2> ();

@@ -45,7 +45,7 @@ public class ClassGameState
     //
     // Constructeur avec Phase_Stop au départ du jeu. (Start du jeu principal)
     // La méthode Start avec la partie réelle du jeu utilise entre autre cette
-    // variable phase_State.
+    // variable jeu_PhaseType.
     public ClassGameState()
     {
         jeu_PhaseType = PhaseType.Phase_Stop;
@@ -60,7 +60,7 @@ public class ClassGameState
         // On trouve la scene du jeu
         GamePrincipale = GameObject.Find("SceneJeu");
         
-        // If phase_type = phase_stop appele la fonction  GameInterruptionDePartieEncours 
+        // If jeu_PhaseType = Phase_Stop appele la fonction  GameInterruptionDePartieEncours 
         // du Game_Principale.cs pour la phase d'attente
         if (jeu_PhaseType == PhaseType.Phase_Stop)
         {
@@ -163,7 +163,7 @@ public class ClassGameState
 
     }// end GetGameState()
     //
-    // Methode springboard pour la gestion finale de game_State
+    // Methode springboard pour la gestion finale de jeu_PhaseType
     // pour la commande globale du jeu.
     public virtual void SetGameState(PhaseType PhT)
     {        
